@@ -14,8 +14,6 @@ namespace norvatec
         public static bool initialzed { get; set; }
         private bool COM_Bool;
         private static int DenominatorOffset;
-        private static int NumOfRegs;//Regs总数量
-        private static int ListRow;//Regs列数
         public RX3705B_Function()
         {
             InitializeComponent();
@@ -85,8 +83,6 @@ namespace norvatec
 
 		#region This Regs Define
         private bool OwnerShow=true;
-        private static string RegsList_Path;
-        private static string RegsList_Path_RX3707;
         private TextBox[] RegsList = new TextBox[NumOfRegs];
         private TextBox[] BackGround = new TextBox[NumOfRegs];
         private TextBox[] DefaultList = new TextBox[NumOfRegs];

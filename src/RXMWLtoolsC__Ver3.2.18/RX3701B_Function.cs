@@ -10,9 +10,6 @@ namespace norvatec
 {
     public partial class RX3701B_Function : Window
     {
-        private ComboBox[] CenterFreq;
-        private ComboBox[] BandWidth;
-        private ComboBox[] LO_Mode;
         private void CenterFreq_Changed(object sender, SelectionChangedEventArgs e)
         {
             ComboBox CB = (ComboBox)sender;

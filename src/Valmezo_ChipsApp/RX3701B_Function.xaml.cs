@@ -8,7 +8,6 @@ using norvatec;
 using Microsoft.Win32.SafeHandles;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Wordprocessing;
-using WindowsFormsApp2;
 
 namespace norvatec
 {

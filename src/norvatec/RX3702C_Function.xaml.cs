@@ -68,6 +68,7 @@ namespace norvatec
         public static int DVDD_IO_index { get; set; }
         #endregion
         public static bool initialzed { get; set; }
+        public delegate void myDelegate(object sender, RoutedEventArgs e);
         public RX3702C_Function()
         {
             this.InitializeComponent();

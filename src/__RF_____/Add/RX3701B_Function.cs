@@ -15,7 +15,6 @@ namespace norvatec
         private bool OwnerShow = true;
         private TextBox[] RegsList = new TextBox[NumOfRegs];
         private TextBox[] BackGround = new TextBox[NumOfRegs];
-        private static int DenominatorOffset;
         private TextBox[] DefaultList = new TextBox[NumOfRegs];
         private Label[] RegsLabel = new Label[NumOfRegs];
         int[] ISEL = new int[5];
