@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows;
 using System.Net.Sockets;
 using System.Windows.Input;
@@ -558,6 +559,66 @@ namespace norvatec
                 {
                     BandWidth[index].SelectedIndex = 3;
                 }
+            }
+        }
+
+        private void ISEL_QT_Select(int index)
+        {
+            string ModeName = @"/config/" + ChipName + "/";
+            if (FilterMode[index].SelectedIndex == 0)
+                ModeName += "低功耗";
+            else
+                ModeName += "高线性";
+            ModeName += "/CH" + index + "/";
+            double bandValue = BandWidth_Value[BandWidth[index].SelectedIndex + Num_Index[index]];
+            double centerValue = CenterFreq_Value[CenterFreq[index].SelectedIndex];
+            int col;//低通表第0列为带宽，带通表第0列为中心频率、第1列为带宽
+            if (CenterFreq[index].SelectedIndex == 0)
+            {
+                ModeName += "低通模式.txt";
+                col = 1;
+            }
+            else
+            {
+                ModeName += "带通模式.txt";
+                col = 2;
+            }
+            FileStream fs = new FileStream(AppDomain.CurrentDomain.BaseDirectory + ModeName, FileMode.OpenOrCreate, FileAccess.Read);
+            StreamReader sr = new StreamReader(fs);
+            string temp;
+            string[] contentTxt;
+            while ((temp = sr.ReadLine()) != null)
+            {
+                contentTxt = temp.Split('\t');
+                if (bandValue == double.Parse(contentTxt[col - 1]) && (col == 1 || centerValue == double.Parse(contentTxt[0])))
+                {
+                    ISEL[index] = Int32.Parse(contentTxt[col]);
+                    OBUF_I[index] = Int32.Parse(contentTxt[col + 1]);
+                    OBUF_ISEL[index] = Int32.Parse(contentTxt[col + 2]);
+                    QTune[index] = Int32.Parse(contentTxt[col + 3]);
+                    RCTune[index] = Int32.Parse(contentTxt[col + 4]);
+                    BW_Index[index] = Array.IndexOf(BandWidth_Value, bandValue) + 1;//Reg5/6中带宽编码从1开始
+                    Qtune_Offset(index, contentTxt[col - 1]);
+                    break;
+                }
+            }
+            fs.Close();
+            fs.Dispose();
+            if (RCTUNE_Offset_Allow[index].IsChecked == true)
+            {
+                if (RCTUNE_Offset[index].SelectedIndex <= 6)
+                    RCTune[index] = 15 - RCTUNE_Offset[index].SelectedIndex;
+                else if (RCTUNE_Offset[index].SelectedIndex >= 8)
+                    RCTune[index] = RCTUNE_Offset[index].SelectedIndex - 7;
+                else
+                    RCTune[index] = 0;
+            }
+            else
+            {
+                if (RCTune[index] <= 7)
+                    RCTUNE_Offset[index].SelectedIndex = RCTune[index] + 7;
+                else if (RCTune[index] >= 8)
+                    RCTUNE_Offset[index].SelectedIndex = 15 - RCTune[index];
             }
         }
 
