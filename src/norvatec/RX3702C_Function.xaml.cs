@@ -5,6 +5,31 @@ namespace norvatec
 {
     public partial class RX3702C_Function : Window
     {
+        #region 芯片参数
+        private static string ChipName = "RX3702C";//芯片型号
+        private static int NumOfRegs = 83;//芯片内部的寄存器数量
+        private static int RegBytes = 6;//寄存器位数（十六进制字符数）
+        private static int ListRow = 14;//寄存器列表每列的行数
+        //寄存器列表文件路径
+        private static string RegsList_Path = System.AppDomain.CurrentDomain.BaseDirectory + "/RegsList/" + ChipName + "_RegsList.txt";
+        //SPI通讯包的定义
+        private static string[] DealSend = { "AA", "02", "03", "07", "04", "XX", "XX", "XX", "XX", "55" };//发送
+        private static string[] DealBackS = { "01", "06", "02", "33", "03", "04", "04", "04", "04", "A2" };//接收
+        private static string[] DealRead = { "AA", "01", "03", "XX", "01", "XX", "55", "08", "08", "08" };//读取
+        private static string[] DealBackR = { "01", "06", "02", "33", "03", "04", "A1", "XX", "XX", "XX" };//读回
+        //各通道默认本振，下标1~4对应RX1~RX4
+        private static double[] DefaultLO = { 1615.68, 1580, 1250, 1584, 1249 };
+        //参考钟频率（MHz）及对应寄存器值
+        private static double[] Crystal_Value = { 10, 16.32, 16.368, 19.2, 20, 20.0026, 25, 26, 30, 30.72, 38.4, 40 };
+        private static int[] Crystal_RegValSEL = { 0, 1, 1, 2, 3, 3, 4, 5, 6, 6, 7, 7 };
+        //滤波器中心频率（MHz），0为低通模式
+        private static double[] CenterFreq_Value = { 0, 8, 10, 12, 14, 15.48, 16, 18, 20, 22 };
+        //滤波器带宽（MHz）
+        private static double[] BandWidth_Value_LPF = { 20, 30, 40, 50, 60, 70, 80 };
+        private static double[] BandWidth_Value_BPF = { 0.4, 2, 10, 18, 20, 30, 40 };
+        //ADC驱动电流（mA）
+        private static double[] ADC_Driver_Value = { 0, 2.2, 4.4, 6.6, 8.8, 11, 13.2, 15.4, 17.6, 19.8, 22, 24.2, 26.4, 28.6, 30.8, 33 };
+        #endregion
         #region 变量数组 与其他
         TextBox[] RegsList = new TextBox[NumOfRegs];
         TextBox[] BackGround = new TextBox[NumOfRegs];

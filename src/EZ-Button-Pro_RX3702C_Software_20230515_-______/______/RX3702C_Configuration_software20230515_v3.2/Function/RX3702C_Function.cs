@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -671,6 +672,756 @@ namespace norvatec
             Regs_40_46_52_58_Count(index * 6 + 34);
             Regs_Obuf_Count(index * 6 + 33);
             TipColor_Reset(new int[8] { 4, 5, 12, 13, 27, 63, index * 6 + 34, index * 6 + 33 });
+        }
+        //滤波器ISEL、QT、RCTUNE选择
+        private void ISEL_QT_Select(int index)
+        {
+            string ModeName = "/config/" + ChipName + "/";
+            if (FilterMode[index].SelectedIndex == 0)
+                ModeName += "低功耗";
+            else if (FilterMode[index].SelectedIndex == 1)
+                ModeName += "常规";
+            else
+                ModeName += "高线性";
+            string[] contentTxt;
+            ModeName += "/CH" + index + "/";
+            if (CenterFreq[index].SelectedIndex == 0)
+            {
+                ModeName += "低通模式.txt";
+                FileStream fs = new FileStream(AppDomain.CurrentDomain.BaseDirectory + ModeName, FileMode.OpenOrCreate, FileAccess.Read);
+                StreamReader sr = new StreamReader(fs);
+                int bandIndex = BandWidth[index].SelectedIndex + Num_Index[index];
+                double value = BandWidth_Value_LPF[bandIndex];
+                string temp;
+                while ((temp = sr.ReadLine()) != null)
+                {
+                    contentTxt = temp.Split('\t');
+                    if (value == double.Parse(contentTxt[0]))
+                    {
+                        ISEL[index] = Int32.Parse(contentTxt[1]);
+                        OBUF_I[index] = Int32.Parse(contentTxt[2]);
+                        OBUF_ISEL[index] = Int32.Parse(contentTxt[3]);
+                        QTune[index] = Int32.Parse(contentTxt[4]);
+                        RCTune[index] = Int32.Parse(contentTxt[5]);
+                        BW_Index[index] = bandIndex;
+                        break;
+                    }
+                }
+                fs.Close();
+                fs.Dispose();
+            }
+            else
+            {
+                ModeName += "带通模式.txt";
+                FileStream fs = new FileStream(AppDomain.CurrentDomain.BaseDirectory + ModeName, FileMode.OpenOrCreate, FileAccess.Read);
+                StreamReader sr = new StreamReader(fs);
+                double bandValue = BandWidth_Value_BPF[BandWidth[index].SelectedIndex + Num_Index[index]];
+                double centerValue = CenterFreq_Value[CenterFreq[index].SelectedIndex];
+                string temp;
+                while ((temp = sr.ReadLine()) != null)
+                {
+                    contentTxt = temp.Split('\t');
+                    if (centerValue == double.Parse(contentTxt[0]) && bandValue == double.Parse(contentTxt[1]))
+                    {
+                        ISEL[index] = Int32.Parse(contentTxt[2]);
+                        OBUF_I[index] = Int32.Parse(contentTxt[3]);
+                        OBUF_ISEL[index] = Int32.Parse(contentTxt[4]);
+                        QTune[index] = Int32.Parse(contentTxt[5]);
+                        RCTune[index] = Int32.Parse(contentTxt[6]);
+                        BW_Index[index] = Array.IndexOf(BandWidth_Value_BPF, bandValue);
+                        break;
+                    }
+                }
+                fs.Close();
+                fs.Dispose();
+            }
+            //RCTUNE微调
+            if (RCTUNE_Offset_Allow[index].IsChecked == true)
+            {
+                if (RCTUNE_Offset[index].SelectedIndex <= 6)
+                    RCTune[index] = 15 - RCTUNE_Offset[index].SelectedIndex;
+                else if (RCTUNE_Offset[index].SelectedIndex >= 8)
+                    RCTune[index] = RCTUNE_Offset[index].SelectedIndex - 7;
+                else
+                    RCTune[index] = 0;
+            }
+            else
+            {
+                if (RCTune[index] <= 7)
+                    RCTUNE_Offset[index].SelectedIndex = RCTune[index] + 7;
+                else if (RCTune[index] >= 8)
+                    RCTUNE_Offset[index].SelectedIndex = 15 - RCTune[index];
+            }
+        }
+        //相位校准恢复默认值
+        private void PhaseCal_Default_Reset()
+        {
+            for (int i = 1; i <= 4; i++)
+            {
+                PhaseCal_I_RX[i].SelectedIndex = 0;
+                PhaseCal_Q_RX[i].SelectedIndex = 0;
+                Reg76step2_Count(i * 2 + 74);
+            }
+        }
+        //采样钟计算
+        //==>RegsList[23:24]
+        private void SamClock_Count()
+        {
+            if (SamClock.Text != "")
+            {
+                try
+                {
+                    double sam = double.Parse(SamClock.Text);
+                    int val = 15;
+                    if (sam <= 16) val = 0;
+                    else if (sam <= 24) val = 1;
+                    else if (sam <= 37) val = 2;
+                    else if (sam <= 62) val = 3;
+                    else if (sam <= 73) val = 4;
+                    else if (sam <= 84) val = 5;
+                    else if (sam <= 92) val = 6;
+                    else if (sam <= 96) val = 7;
+                    else if (sam <= 103) val = 8;
+                    else if (sam <= 111) val = 9;
+                    else if (sam <= 115) val = 10;
+                    else if (sam <= 126) val = 11;
+                    else if (sam <= 129) val = 12;
+                    else if (sam <= 133) val = 13;
+                    else if (sam <= 136) val = 14;
+                    else val = 14;
+
+                    if (SamClockAuto.IsChecked != true)
+                        if (SamClockMode2.IsChecked != true)
+                            SamClockDrive.SelectedIndex = val + 1;
+
+                    double tmp = Crystal_Value[Crystal[0].SelectedIndex];
+                    if ((sam >= 10) && (sam <= 190))
+                    {
+                        bool _DIV = false;
+                        for (int i = 175; i >= 8; i--)
+                        {
+                            double VCO = sam * i * 2;
+                            if ((VCO >= 2200) && (VCO <= 3250))
+                            {
+                                FDR[0] = VCO / tmp;
+                                if ((FDR[0] <= (Math.Pow(2, 12) - 1)) && ((FDR[0] % 1) == 0))
+                                {
+                                    _DIV = true;
+                                    SamVCO.Text = VCO.ToString() + "MHz";
+                                    SamOutDIV.Text = i.ToString();
+                                    Reg23_24_Count(i, FDR[0]);
+                                    break;
+                                }
+                            }
+                        }
+                        if (_DIV == false)
+                        {
+                            for (int i = 175; i >= 8; i--)
+                            {
+                                double VCO = sam * i * 2;
+                                if ((VCO >= 2200) && (VCO <= 3250))
+                                {
+                                    FDR[0] = VCO / tmp;
+                                    if (FDR[0] <= (Math.Pow(2, 12) - 1))
+                                    {
+                                        _DIV = true;
+                                        SamVCO.Text = VCO.ToString() + "MHz";
+                                        SamOutDIV.Text = i.ToString();
+                                        Reg23_24_Count(i, FDR[0]);
+                                        break;
+                                    }
+                                }
+                            }
+                        }
+                        if (_DIV == false)
+                        {
+                            MessageBox.Show("无法输出该采样钟");
+                        }
+                    }
+                }
+                catch
+                {
+                    MessageBox.Show("请勿输入多个小数点");
+                    SamClock.Text = "60";
+                }
+            }
+        }
+        //计算分母偏移，使各分频比的小数部分为整数分子
+        //==>RegsList[25]
+        private int DenominatorOffset_Count()
+        {
+            double[] tmp = new double[6];
+            bool flag = false;
+            DenominatorOffset = 0;
+            while (true)
+            {
+                for (int i = 0; i <= 4; i++)
+                {
+                    tmp[i] = ((FDR[i] - FDR_int[i]) * (4194301 - DenominatorOffset)) % 1;
+                    tmp[i] = double.Parse((tmp[i] + 0.000001).ToString("0.00000"));
+                }
+                for (int j = 0; j <= 4; j++)
+                {
+                    if ((tmp[j].ToString() == "0") || (tmp[j].ToString() == "1"))
+                    {
+                        flag = true;
+                    }
+                    else
+                    {
+                        flag = false;
+                        break;
+                    }
+                }
+                if (flag == true)
+                    break;
+                DenominatorOffset += 1;
+            }
+
+            LastStep(new int[1] { 25 });
+            Reg25_Count();
+            TipColor_Reset(new int[1] { 25 });
+            return DenominatorOffset;
+        }
+        //AGC开关
+        private void AGCMode(object sender, RoutedEventArgs e)
+        {
+            CheckBox AGC_list = (CheckBox)sender;
+            int index = Convert.ToInt32(AGC_list.Name.Substring(AGC_list.Name.Length - 1, 1));
+            RFGain[index].SelectionChanged -= new SelectionChangedEventHandler(GainChanged);
+            IFAGain[index].SelectionChanged -= new SelectionChangedEventHandler(GainChanged);
+            PGAGain[index].SelectionChanged -= new SelectionChangedEventHandler(GainChanged);
+            if (AGC[index].IsChecked == true)
+            {
+                Target[index].Visibility = Visibility.Visible;
+                if (AGC_Mode.SelectedIndex == 2)
+                {
+                    //LNA和IFA手动控制,PGA自动控制
+                    RFGain[index].Items.Clear();
+                    for (int j = 0; j < 6; j++)
+                    {
+                        RFGain[index].Items.Add((j * 4 + 20).ToString() + "dB");
+                    }
+                    RFGain[index].SelectedIndex = 5;
+                    IFAGain[index].Items.Clear();
+                    for (int j = 0; j < 5; j++)
+                    {
+                        IFAGain[index].Items.Add((j * 4).ToString() + "dB");
+                    }
+                    IFAGain[index].SelectedIndex = 0;
+                }
+                else
+                {
+                    RFGain[index].Items.Clear();
+                    RFGain[index].Items.Add("自动调节");
+                    RFGain[index].SelectedIndex = 0;
+                    IFAGain[index].Items.Clear();
+                    IFAGain[index].Items.Add("自动调节");
+                    IFAGain[index].SelectedIndex = 0;
+                }
+                PGAGain[index].Items.Clear();
+                PGAGain[index].Items.Add("自动调节");
+                PGAGain[index].SelectedIndex = 0;
+            }
+            else
+            {
+                Target[index].Visibility = Visibility.Hidden;
+                RFGain[index].Items.Clear();
+                for (int j = 0; j < 6; j++)
+                {
+                    RFGain[index].Items.Add((j * 4 + 20).ToString() + "dB");
+                }
+                RFGain[index].SelectedIndex = 5;
+                IFAGain[index].Items.Clear();
+                for (int j = 0; j < 5; j++)
+                {
+                    IFAGain[index].Items.Add((j * 4).ToString() + "dB");
+                }
+                IFAGain[index].SelectedIndex = 0;
+                PGAGain[index].Items.Clear();
+                for (int j = 0; j < 128; j++)
+                {
+                    PGAGain[index].Items.Add((j * 0.5).ToString("0.0") + "dB");
+                }
+                PGAGain[index].SelectedIndex = 0;
+            }
+            RFGain[index].SelectionChanged += new SelectionChangedEventHandler(GainChanged);
+            IFAGain[index].SelectionChanged += new SelectionChangedEventHandler(GainChanged);
+            PGAGain[index].SelectionChanged += new SelectionChangedEventHandler(GainChanged);
+            ChannelGain(index);
+            //检测并更新数据
+            LastStep(new int[4] { 2, index + 5, index * 6 + 33, index * 6 + 34 });
+            Reg2_Count();
+            Reg6to9_Count(index + 5);
+            Regs_Obuf_Count(index * 6 + 33);
+            Regs_40_46_52_58_Count(index * 6 + 34);
+            TipColor_Reset(new int[4] { 2, index + 5, index * 6 + 33, index * 6 + 34 });
+        }
+        //AGC模式切换
+        private void AGC_Mode_Changed(object sender, SelectionChangedEventArgs e)
+        {
+            for (int i = 1; i <= 4; i++)
+            {
+                AGCMode(AGC[i], e);
+            }
+            //检测并更新数据
+            LastStep(new int[1] { 65 });
+            Reg65_Count();
+            TipColor_Reset(new int[1] { 65 });
+        }
+        //AGC目标值切换
+        private void TargetChanged(object sender, SelectionChangedEventArgs e)
+        {
+            LastStep(new int[2] { 64, 65 });
+            Reg64_Count();
+            Reg65_Count();
+            TipColor_Reset(new int[2] { 64, 65 });
+        }
+        //LNA、IFA、PGA、OBF增益切换
+        private void GainChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ComboBox Gain_list = (ComboBox)sender;
+            int index = Convert.ToInt32(Gain_list.Name.Substring(Gain_list.Name.Length - 1, 1));
+            ChannelGain(index);
+            //检测并更新数据
+            LastStep(new int[3] { index + 5, index * 6 + 33, index * 6 + 34 });
+            Reg6to9_Count(index + 5);
+            Regs_Obuf_Count(index * 6 + 33);
+            Regs_40_46_52_58_Count(index * 6 + 34);
+            TipColor_Reset(new int[3] { index + 5, index * 6 + 33, index * 6 + 34 });
+        }
+        //ADC增益切换
+        private void ADCGain_Changed(object sender, SelectionChangedEventArgs e)
+        {
+            ComboBox ADCGain_list = (ComboBox)sender;
+            int index = Convert.ToInt32(ADCGain_list.Name.Substring(ADCGain_list.Name.Length - 1, 1));
+            ChannelGain(index);
+            //检测并更新数据
+            LastStep(new int[1] { index + 5 });
+            Reg6to9_Count(index + 5);
+            TipColor_Reset(new int[1] { index + 5 });
+        }
+        //通道开关
+        private void SwitchClick_RX(object sender, RoutedEventArgs e)
+        {
+            CheckBox Switch_list = (CheckBox)sender;
+            int index = Convert.ToInt32(Switch_list.Name.Substring(Switch_list.Name.Length - 1, 1));
+            //检测并更新数据
+            LastStep(new int[2] { 1, index * 6 + 34 });
+            Reg1_Count();
+            Regs_40_46_52_58_Count(index * 6 + 34);
+            TipColor_Reset(new int[2] { 1, index * 6 + 34 });
+        }
+        //通道开关对校准控件使能的影响
+        private void SwitchClick_Enable_Binding(object sender, RoutedEventArgs e)
+        {
+            CheckBox Switch_list = (CheckBox)sender;
+            int index = Convert.ToInt32(Switch_list.Name.Substring(Switch_list.Name.Length - 1, 1));
+            if (Switch[index].IsChecked == true)
+            {
+                if (MixCal_Switch[index].IsChecked == true)
+                {
+                    MixCal[index].IsEnabled = true;
+                    MixCal_I_RX[index].IsEnabled = true;
+                    MixCal_Q_RX[index].IsEnabled = true;
+                }
+                else
+                {
+                    MixCal[index].IsEnabled = false;
+                    MixCal_I_RX[index].IsEnabled = false;
+                    MixCal_Q_RX[index].IsEnabled = false;
+                }
+                if (PhaseCal_Switch[index].IsChecked == true)
+                {
+                    PhaseCal_I_RX[index].IsEnabled = true;
+                    PhaseCal_Q_RX[index].IsEnabled = true;
+                }
+                else
+                {
+                    PhaseCal_I_RX[index].IsEnabled = false;
+                    PhaseCal_Q_RX[index].IsEnabled = false;
+                }
+                if (RCTUNE_Offset_Allow[index].IsChecked == true)
+                {
+                    RCTUNE_Offset[index].IsEnabled = true;
+                }
+                else
+                {
+                    RCTUNE_Offset[index].IsEnabled = false;
+                }
+            }
+            else
+            {
+                MixCal[index].IsEnabled = false;
+                MixCal_I_RX[index].IsEnabled = false;
+                MixCal_Q_RX[index].IsEnabled = false;
+                PhaseCal_I_RX[index].IsEnabled = false;
+                PhaseCal_Q_RX[index].IsEnabled = false;
+                RCTUNE_Offset[index].IsEnabled = false;
+            }
+        }
+        //采样钟开关
+        private void SwitchClick(object sender, RoutedEventArgs e)
+        {
+            LastStep(new int[3] { 2, 11, 13 });
+            Reg2_Count();
+            Reg11_Count();
+            Reg13_Count();
+            TipColor_Reset(new int[3] { 2, 11, 13 });
+        }
+        //参考钟切换
+        private void CrystalChanged(object sender, SelectionChangedEventArgs e)
+        {
+            //检测并更新数据
+            LastStep(new int[19] { 3, 15, 16, 17, 18, 19, 20, 21, 22, 23, 24, 35, 36, 41, 42, 47, 48, 53, 54 });
+            Reg3_Count();
+            SamClock_Count();
+            Regs15to22_Count(15);
+            Regs15to22_Count(17);
+            Regs15to22_Count(19);
+            Regs15to22_Count(21);
+            TipColor_Reset(new int[19] { 3, 15, 16, 17, 18, 19, 20, 21, 22, 23, 24, 35, 36, 41, 42, 47, 48, 53, 54 });
+        }
+        //参考钟分频开关
+        private void Crystal_Div_Click(object sender, RoutedEventArgs e)
+        {
+            CheckBox Crystal_Div_list = (CheckBox)sender;
+            int index = Convert.ToInt32(Crystal_Div_list.Name.Substring(Crystal_Div_list.Name.Length - 1, 1));
+            //参考钟预分频（Crystal_Div_0）不参与寄存器计算
+            if (index != 0)
+            {
+                LastStep(new int[4] { index * 2 + 13, index * 2 + 14, index * 6 + 29, index * 6 + 30 });
+                Regs15to22_Count(index * 2 + 13);
+                TipColor_Reset(new int[4] { index * 2 + 13, index * 2 + 14, index * 6 + 29, index * 6 + 30 });
+            }
+        }
+        //PLL分频比分母调节开关
+        private void Freq_Offset_Click(object sender, RoutedEventArgs e)
+        {
+            if (Offset.IsChecked == false)
+            {
+                DenominatorOffset = 0;
+            }
+            //检测并更新数据
+            LastStep(new int[19] { 15, 16, 17, 18, 19, 20, 21, 22, 23, 24, 25, 35, 36, 41, 42, 47, 48, 53, 54 });
+            Regs15to22_Count(15);
+            Regs15to22_Count(17);
+            Regs15to22_Count(19);
+            Regs15to22_Count(21);
+            SamClock_Count();
+            Reg25_Count();
+            TipColor_Reset(new int[19] { 15, 16, 17, 18, 19, 20, 21, 22, 23, 24, 25, 35, 36, 41, 42, 47, 48, 53, 54 });
+        }
+        //本振输入框全选
+        private void LO_Click(object sender, RoutedEventArgs e)
+        {
+            TextBox LO_list = (TextBox)sender;
+            int index = Convert.ToInt32(LO_list.Name.Substring(LO_list.Name.Length - 1, 1));
+            LO[index].SelectAll();
+        }
+        //本振频率输入
+        private void LO_Changed(object sender, RoutedEventArgs e)
+        {
+            TextBox LO_list = (TextBox)sender;
+            int index = Convert.ToInt32(LO_list.Name.Substring(LO_list.Name.Length - 1, 1));
+            int LO_Low = 1100;
+            int LO_Up = 1650;
+            if (LO[index].Text != "")
+            {
+                try
+                {
+                    double LO_Val = double.Parse(LO[index].Text);
+                    if (LO_Val > LO_Up)
+                    {
+                        LO[index].Background = Brushes.Red;
+                    }
+                    else if ((LO_Val >= LO_Low) && (LO_Val <= LO_Up))
+                    {
+                        LO[index].Background = Brushes.White;
+                        //检测并更新数据
+                        LastStep(new int[4] { index * 2 + 13, index * 2 + 14, index * 6 + 29, index * 6 + 30 });
+                        Regs15to22_Count(index * 2 + 13);
+                        TipColor_Reset(new int[4] { index * 2 + 13, index * 2 + 14, index * 6 + 29, index * 6 + 30 });
+                    }
+                    else if ((LO_Val < LO_Low) && (LO_Val >= 1000))
+                    {
+                        LO[index].Background = Brushes.Red;
+                    }
+                    else
+                    {
+                        LO[index].Background = Brushes.White;
+                    }
+                }
+                catch
+                {
+                    MessageBox.Show("请勿输入多个小数点");
+                    LO[index].Text = DefaultLO[index].ToString();
+                }
+            }
+        }
+        //本振IQ交换
+        private void LO_Mode_Changed(object sender, SelectionChangedEventArgs e)
+        {
+            ComboBox LO_Mode_list = (ComboBox)sender;
+            int index = Convert.ToInt32(LO_Mode_list.Name.Substring(LO_Mode_list.Name.Length - 1, 1));
+            if (LO_Mode[index].SelectedIndex == 0)
+            {
+                CH_Label_PW_I_RX[index].Content = "I路";
+                CH_Label_PW_Q_RX[index].Content = "Q路";
+                CH_Label_PH_I_RX[index].Content = "I路";
+                CH_Label_PH_Q_RX[index].Content = "Q路";
+            }
+            else
+            {
+                CH_Label_PW_I_RX[index].Content = "Q路";
+                CH_Label_PW_Q_RX[index].Content = "I路";
+                CH_Label_PH_I_RX[index].Content = "Q路";
+                CH_Label_PH_Q_RX[index].Content = "I路";
+            }
+            //检测并更新数据
+            LastStep(new int[1] { index * 6 + 34 });
+            Regs_40_46_52_58_Count(index * 6 + 34);
+            TipColor_Reset(new int[1] { index * 6 + 34 });
+        }
+        //采样钟输入框全选
+        private void SamClock_Click(object sender, RoutedEventArgs e)
+        {
+            SamClock.SelectAll();
+        }
+        //采样钟频率输入
+        private void SamClock_TextChanged(object sender, RoutedEventArgs e)
+        {
+            LastStep(new int[4] { 2, 23, 24, 25 });
+            SamClock_Count();
+            Reg2_Count();
+            TipColor_Reset(new int[4] { 2, 23, 24, 25 });
+        }
+        //采样钟驱动能力切换
+        private void SamClockDrive_Changed(object sender, SelectionChangedEventArgs e)
+        {
+            LastStep(new int[1] { 2 });
+            Reg2_Count();
+            TipColor_Reset(new int[1] { 2 });
+        }
+        //采样钟输出模式切换
+        private void SamClockMode_Changed(object sender, RoutedEventArgs e)
+        {
+            RadioButton SamClockMode_list = (RadioButton)sender;
+            int index = Convert.ToInt32(SamClockMode_list.Name.Substring(SamClockMode_list.Name.Length - 1, 1));
+            if (index == 2)
+            {
+                SamClockDrive.SelectedIndex = 1;
+            }
+            else
+            {
+                if (SamClock.Text != "")
+                {
+                    try
+                    {
+                        double tmp = double.Parse(SamClock.Text);
+                        int val = 15;
+                        if (tmp <= 16) val = 0;
+                        else if (tmp <= 24) val = 1;
+                        else if (tmp <= 37) val = 2;
+                        else if (tmp <= 62) val = 3;
+                        else if (tmp <= 73) val = 4;
+                        else if (tmp <= 84) val = 5;
+                        else if (tmp <= 92) val = 6;
+                        else if (tmp <= 96) val = 7;
+                        else if (tmp <= 103) val = 8;
+                        else if (tmp <= 111) val = 9;
+                        else if (tmp <= 115) val = 10;
+                        else if (tmp <= 126) val = 11;
+                        else if (tmp <= 129) val = 12;
+                        else if (tmp <= 133) val = 13;
+                        else if (tmp <= 136) val = 14;
+                        else val = 14;
+
+                        SamClockDrive.SelectedIndex = val + 1;
+                    }
+                    catch
+                    { }
+                }
+            }
+            //检测并更新数据
+            LastStep(new int[3] { 2, 11, 13 });
+            Reg2_Count();
+            Reg11_Count();
+            Reg13_Count();
+            TipColor_Reset(new int[3] { 2, 11, 13 });
+        }
+        //滤波器模式切换
+        private void FilterMode_Changed(object sender, SelectionChangedEventArgs e)
+        {
+            ComboBox FilterMode_list = (ComboBox)sender;
+            int index = Convert.ToInt32(FilterMode_list.Name.Substring(FilterMode_list.Name.Length - 1, 1));
+            if (FilterMode[index].SelectedIndex == 0)
+            {
+                FilterSetVal = new int[] { 1, 1, 1, 2, 1, 1, 1 };
+            }
+            else if (FilterMode[index].SelectedIndex == 1)
+            {
+                FilterSetVal = new int[] { 2, 2, 4, 4, 3, 3, 3 };
+            }
+            else
+            {
+                FilterSetVal = new int[] { 2, 2, 4, 4, 3, 3, 3 };
+            }
+            //检测并更新数据
+            LastStep(new int[15] { 4, 5, 12, 13, 27, 38, 39, 44, 45, 50, 51, 56, 57, 63, index * 6 + 34 });
+            ISEL_QT_Select(index);
+            Reg4_Count();
+            Reg5_Count();
+            Reg12_Count();
+            Reg13_Count();
+            Reg27_Count();
+            Reg63_Count();
+            for (int i = 1; i <= 4; i++)
+            {
+                Regs_TCA_Count(i * 6 + 32);
+                Regs_Obuf_Count(i * 6 + 33);
+            }
+            Regs_40_46_52_58_Count(index * 6 + 34);
+            TipColor_Reset(new int[15] { 4, 5, 12, 13, 27, 38, 39, 44, 45, 50, 51, 56, 57, 63, index * 6 + 34 });
+        }
+        //滤波器微调许可
+        private void RCTUNE_Offset_Allow_Click(object sender, RoutedEventArgs e)
+        {
+            CheckBox RCTUNE_Offset_Allow_list = (CheckBox)sender;
+            int index = Convert.ToInt32(RCTUNE_Offset_Allow_list.Name.Substring(RCTUNE_Offset_Allow_list.Name.Length - 1, 1));
+            if (RCTUNE_Offset_Allow[index].IsChecked == true)
+            {
+                RCTUNE_Offset[index].IsEnabled = true;
+            }
+            else
+            {
+                RCTUNE_Offset[index].IsEnabled = false;
+            }
+            //检测并更新数据
+            LastStep(new int[1] { 27 });
+            ISEL_QT_Select(index);
+            Reg27_Count();
+            TipColor_Reset(new int[1] { 27 });
+        }
+        //滤波器微调值切换
+        private void RCTUNE_Offset_SelectChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ComboBox RCTUNE_Offset_list = (ComboBox)sender;
+            int index = Convert.ToInt32(RCTUNE_Offset_list.Name.Substring(RCTUNE_Offset_list.Name.Length - 1, 1));
+            //检测并更新数据
+            LastStep(new int[1] { 27 });
+            ISEL_QT_Select(index);
+            Reg27_Count();
+            TipColor_Reset(new int[1] { 27 });
+        }
+        //幅度校准开关
+        private void MixSwitch_Click(object sender, RoutedEventArgs e)
+        {
+            CheckBox MixCal_Switch_list = (CheckBox)sender;
+            int index = Convert.ToInt32(MixCal_Switch_list.Name.Substring(MixCal_Switch_list.Name.Length - 1, 1));
+            if (MixCal_Switch[index].IsChecked == true)
+            {
+                MixCal[index].IsEnabled = true;
+                MixCal_I_RX[index].IsEnabled = true;
+                MixCal_Q_RX[index].IsEnabled = true;
+            }
+            else
+            {
+                MixCal[index].IsEnabled = false;
+                MixCal_I_RX[index].IsEnabled = false;
+                MixCal_Q_RX[index].IsEnabled = false;
+            }
+            //检测并更新数据
+            LastStep(new int[1] { index * 2 + 73 });
+            Reg75step2_Count(index * 2 + 73);
+            TipColor_Reset(new int[1] { index * 2 + 73 });
+        }
+        //相位校准开关
+        private void PhaseCalSwitch_Click(object sender, RoutedEventArgs e)
+        {
+            CheckBox PhaseCal_Switch_list = (CheckBox)sender;
+            int index = Convert.ToInt32(PhaseCal_Switch_list.Name.Substring(PhaseCal_Switch_list.Name.Length - 1, 1));
+            if (PhaseCal_Switch[index].IsChecked == true)
+            {
+                PhaseCal_I_RX[index].IsEnabled = true;
+                PhaseCal_Q_RX[index].IsEnabled = true;
+            }
+            else
+            {
+                PhaseCal_I_RX[index].IsEnabled = false;
+                PhaseCal_Q_RX[index].IsEnabled = false;
+            }
+        }
+        //幅度校准模式切换
+        private void MixCal_SelectChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ComboBox MixCal_list = (ComboBox)sender;
+            int index = Convert.ToInt32(MixCal_list.Name.Substring(MixCal_list.Name.Length - 1, 1));
+            //检测并更新数据
+            LastStep(new int[1] { index * 2 + 73 });
+            Reg75step2_Count(index * 2 + 73);
+            TipColor_Reset(new int[1] { index * 2 + 73 });
+        }
+        //幅度、相位校准值切换
+        private void MixPhaseCal_SelectChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ComboBox MixPhaseCal_list = (ComboBox)sender;
+            int index = Convert.ToInt32(MixPhaseCal_list.Name.Substring(MixPhaseCal_list.Name.Length - 1, 1));
+            //检测并更新数据
+            LastStep(new int[2] { index * 2 + 73, index * 2 + 74 });
+            Reg75step2_Count(index * 2 + 73);
+            Reg76step2_Count(index * 2 + 74);
+            TipColor_Reset(new int[2] { index * 2 + 73, index * 2 + 74 });
+        }
+        //直流抑制模式切换
+        private void DCC_Mode_Changed(object sender, SelectionChangedEventArgs e)
+        {
+            LastStep(new int[5] { 39, 45, 51, 57, 60 });
+            Regs_Obuf_Count(39);
+            Regs_Obuf_Count(45);
+            Regs_Obuf_Count(51);
+            Regs_Obuf_Count(57);
+            Reg60_Count();
+            TipColor_Reset(new int[5] { 39, 45, 51, 57, 60 });
+        }
+        //SPI模式切换
+        private void SPI_Select_Changed(object sender, SelectionChangedEventArgs e)
+        {
+            LastStep(new int[1] { 1 });
+            Reg1_Count();
+            TipColor_Reset(new int[1] { 1 });
+        }
+        //本振共享
+        private void LOSHARE_Click(object sender, RoutedEventArgs e)
+        {
+            LastStep(new int[1] { 1 });
+            Reg1_Count();
+            TipColor_Reset(new int[1] { 1 });
+        }
+        //DVDD_IO电压切换
+        private void DVDD_IO_SelectChanged(object sender, SelectionChangedEventArgs e)
+        {
+            LastStep(new int[1] { 1 });
+            Reg1_Count();
+            TipColor_Reset(new int[1] { 1 });
+        }
+        //初始化窗口确认后同步DVDD_IO选择
+        private void initEventTrig(object sender, RoutedEventArgs e)
+        {
+            DVDD_IO_SEL.SelectedIndex = DVDD_IO_index;
+        }
+        //ADC驱动电流切换
+        private void ADC_Driver_Changed(object sender, SelectionChangedEventArgs e)
+        {
+            LastStep(new int[1] { 2 });
+            Reg2_Count();
+            TipColor_Reset(new int[1] { 2 });
+        }
+        //ADC输出码型、时钟沿切换
+        private void ADC_Fuction_Changed(object sender, SelectionChangedEventArgs e)
+        {
+            LastStep(new int[1] { 2 });
+            Reg2_Count();
+            TipColor_Reset(new int[1] { 2 });
         }
     }
 }
