@@ -42,8 +42,8 @@ namespace norvatec
                         IFAGain[i].SelectedIndex = int.Parse(INI.ReadIni("接收通道CH" + i, "IFA增益", loadpath));
                         OBFGain[i].SelectedIndex = int.Parse(INI.ReadIni("接收通道CH" + i, "OBF增益", loadpath));
                         ADCGain[i].SelectedIndex = int.Parse(INI.ReadIni("接收通道CH" + i, "ADC增益", loadpath));
-                        RCTUNE_Offset[i].SelectedIndex = int.Parse(INI.ReadIni("接收通道CH" + i, "滤波器微调", loadpath));
                         RCTUNE_Offset_Allow[i].IsChecked = str2bool(INI.ReadIni("接收通道CH" + i, "滤波器微调许可", loadpath));
+                        RCTUNE_Offset[i].SelectedIndex = int.Parse(INI.ReadIni("接收通道CH" + i, "滤波器微调", loadpath));
                         AGC[i].IsChecked = str2bool(INI.ReadIni("接收通道CH" + i, "AGC开关", loadpath));
                         LO[i].Text = INI.ReadIni("接收通道CH" + i, "通道本振", loadpath);
                         BandWidth[i].SelectedIndex = int.Parse(INI.ReadIni("接收通道CH" + i, "滤波器带宽", loadpath));
