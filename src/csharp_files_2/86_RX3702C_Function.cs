@@ -76,10 +76,10 @@ namespace norvatec
                         PhaseCal_I_RX[i].SelectedIndex = int.Parse(INI.ReadIni("接收通道CH" + i.ToString(), "相位校准I路", path));
                         //相位校准Q
                         PhaseCal_Q_RX[i].SelectedIndex = int.Parse(INI.ReadIni("接收通道CH" + i.ToString(), "相位校准Q路", path));
-                        //滤波器微调
-                        RCTUNE_Offset[i].SelectedIndex = int.Parse(INI.ReadIni("接收通道CH" + i.ToString(), "滤波器微调", path));
                         //滤波器微调许可
                         RCTUNE_Offset_Allow[i].IsChecked = str2bool(INI.ReadIni("接收通道CH" + i.ToString(), "滤波器微调许可", path));
+                        //滤波器微调
+                        RCTUNE_Offset[i].SelectedIndex = int.Parse(INI.ReadIni("接收通道CH" + i.ToString(), "滤波器微调", path));
                     }
                     //采样钟开关
                     SamClock_Switch.IsChecked = str2bool(INI.ReadIni("采样钟", "采样钟开关", path));
