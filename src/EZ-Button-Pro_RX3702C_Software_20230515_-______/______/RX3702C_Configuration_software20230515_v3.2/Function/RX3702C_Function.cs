@@ -642,17 +642,19 @@ namespace norvatec
             FreqCenterLastStepValue[index] = CenterFreq[index].SelectedIndex;
             PhaseCal_Default_Reset();
             //检测并更新数据
-            LastStep(new int[6] { 4, 5, 27, 63, index * 6 + 34, index * 6 + 33 });
+            LastStep(new int[8] { 4, 5, 12, 13, 27, 63, index * 6 + 34, index * 6 + 33 });
             FilterBW_Reset(index);
             ISEL_QT_Select(index);
             Reg4_Count();
             Reg5_Count();
+            Reg12_Count();
+            Reg13_Count();
             Reg27_Count();
             Reg63_Count();
             Regs_40_46_52_58_Count(index * 6 + 34);
             Regs_Obuf_Count(index * 6 + 33);
             BandWidth[index].SelectionChanged += new SelectionChangedEventHandler(BandWidth_Changed);
-            TipColor_Reset(new int[6] { 4, 5, 27, 63, index * 6 + 34, index * 6 + 33 });
+            TipColor_Reset(new int[8] { 4, 5, 12, 13, 27, 63, index * 6 + 34, index * 6 + 33 });
         }
         //通道带宽切换
         private void BandWidth_Changed(object sender, SelectionChangedEventArgs e)
