@@ -765,6 +765,28 @@ namespace norvatec
                 Reg76step2_Count(i * 2 + 74);
             }
         }
+        //按采样钟频率自动选择驱动能力档位
+        private int SamClockDrive_Auto(double sam)
+        {
+            int val = 15;
+            if (sam <= 16) val = 0;
+            else if (sam <= 24) val = 1;
+            else if (sam <= 37) val = 2;
+            else if (sam <= 62) val = 3;
+            else if (sam <= 73) val = 4;
+            else if (sam <= 84) val = 5;
+            else if (sam <= 92) val = 6;
+            else if (sam <= 96) val = 7;
+            else if (sam <= 103) val = 8;
+            else if (sam <= 111) val = 9;
+            else if (sam <= 115) val = 10;
+            else if (sam <= 126) val = 11;
+            else if (sam <= 129) val = 12;
+            else if (sam <= 133) val = 13;
+            else if (sam <= 136) val = 14;
+            else val = 14;
+            return val + 1;
+        }
         //采样钟计算
         //==>RegsList[23:24]
         private void SamClock_Count()
@@ -774,27 +796,9 @@ namespace norvatec
                 try
                 {
                     double sam = double.Parse(SamClock.Text);
-                    int val = 15;
-                    if (sam <= 16) val = 0;
-                    else if (sam <= 24) val = 1;
-                    else if (sam <= 37) val = 2;
-                    else if (sam <= 62) val = 3;
-                    else if (sam <= 73) val = 4;
-                    else if (sam <= 84) val = 5;
-                    else if (sam <= 92) val = 6;
-                    else if (sam <= 96) val = 7;
-                    else if (sam <= 103) val = 8;
-                    else if (sam <= 111) val = 9;
-                    else if (sam <= 115) val = 10;
-                    else if (sam <= 126) val = 11;
-                    else if (sam <= 129) val = 12;
-                    else if (sam <= 133) val = 13;
-                    else if (sam <= 136) val = 14;
-                    else val = 14;
-
                     if (SamClockAuto.IsChecked != true)
                         if (SamClockMode2.IsChecked != true)
-                            SamClockDrive.SelectedIndex = val + 1;
+                            SamClockDrive.SelectedIndex = SamClockDrive_Auto(sam);
 
                     double tmp = Crystal_Value[Crystal[0].SelectedIndex];
                     if ((sam >= 10) && (sam <= 190))
@@ -1219,26 +1223,7 @@ namespace norvatec
                 {
                     try
                     {
-                        double tmp = double.Parse(SamClock.Text);
-                        int val = 15;
-                        if (tmp <= 16) val = 0;
-                        else if (tmp <= 24) val = 1;
-                        else if (tmp <= 37) val = 2;
-                        else if (tmp <= 62) val = 3;
-                        else if (tmp <= 73) val = 4;
-                        else if (tmp <= 84) val = 5;
-                        else if (tmp <= 92) val = 6;
-                        else if (tmp <= 96) val = 7;
-                        else if (tmp <= 103) val = 8;
-                        else if (tmp <= 111) val = 9;
-                        else if (tmp <= 115) val = 10;
-                        else if (tmp <= 126) val = 11;
-                        else if (tmp <= 129) val = 12;
-                        else if (tmp <= 133) val = 13;
-                        else if (tmp <= 136) val = 14;
-                        else val = 14;
-
-                        SamClockDrive.SelectedIndex = val + 1;
+                        SamClockDrive.SelectedIndex = SamClockDrive_Auto(double.Parse(SamClock.Text));
                     }
                     catch
                     { }
