@@ -598,6 +598,7 @@ namespace norvatec
                     QTune[index] = Int32.Parse(contentTxt[col + 3]);
                     RCTune[index] = Int32.Parse(contentTxt[col + 4]);
                     BW_Index[index] = Array.IndexOf(BandWidth_Value, bandValue) + 1;//Reg5/6中带宽编码从1开始
+                    Qtune_Offset(index, contentTxt[col - 1]);
                     break;
                 }
             }
