@@ -1108,13 +1108,13 @@ namespace norvatec
                     {
                         MouseButtonEventArgs ev = new MouseButtonEventArgs(Mouse.PrimaryDevice, 0, MouseButton.Left);
                         ev.RoutedEvent = Button.ClickEvent;
-                        Testmode1.RaiseEvent(ev);//强制引发多选框事件
                         Switch_RX1.RaiseEvent(ev);//强制引发多选框事件
                         Switch_RX2.RaiseEvent(ev);//强制引发多选框事件
                         SamClock_Switch0.RaiseEvent(ev);//强制引发多选框事件
                         AGCSwitch_RX1.RaiseEvent(ev);//强制引发多选框事件
                         AGCSwitch_RX2.RaiseEvent(ev);//强制引发多选框事件
                         SamClock_FreDiv_Allow.RaiseEvent(ev);//强制引发多选框事件
+                        Testmode1.RaiseEvent(ev);//强制引发多选框事件
                     }
                     catch
                     {

@@ -29,7 +29,16 @@ def rx3701b_qtune_offset_follows_the_table():
     return [] if 0 <= read < offset else ['Qtune_Offset is not applied after the table row is read']
 
 
-for test in (views_wire_no_handler_of_a_value_they_set, rx3701b_qtune_offset_follows_the_table):
+def rx3901_load_ini_raises_testmode_last():
+    """Load_INI: a switch's Click rebinds the channel controls to the switch (ControlsBinding), so the Testmode Click,
+    which binds them to Testmode, comes last, or a configuration with Testmode off leaves them enabled."""
+    text = open(os.path.join(ROOT, 'src', 'RX3901_Function.xaml.cs'), encoding='utf-8').read()
+    raised = re.findall(r'(\w+)\.RaiseEvent\(ev\)', text[text.index('void Load_INI('):])
+    return [] if raised and raised[-1] == 'Testmode1' else ['Load_INI raises %s after Testmode1' % raised]
+
+
+for test in (views_wire_no_handler_of_a_value_they_set, rx3701b_qtune_offset_follows_the_table,
+             rx3901_load_ini_raises_testmode_last):
     faults = test()
     results.append(not faults)
     for f in faults:
