@@ -593,7 +593,7 @@ namespace norvatec
                                 WreadBuffer[0] = Convert.ToByte(str1, 16);
                                 MainWindow.Port1.Write(WreadBuffer, 0, 1);//发送寄存器地址读寄存器
                                 try { MainWindow.Port1.Read(ReadBuffer, 0, 1); }
-                                catch { ReadBuffer[0] = 224; }
+                                catch { AA = 201; dis = true; break; }
                                 str = MainWindow.ToHexString(ReadBuffer);
                                 if(k==7)
                                     RegsList[i].Text = str;
