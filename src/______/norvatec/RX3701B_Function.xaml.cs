@@ -181,7 +181,7 @@ namespace norvatec
                                     {
                                         QTune[index] += 2;
                                     }
-                                    if (RFGain[index].SelectedIndex >= 5)
+                                    else if (RFGain[index].SelectedIndex >= 5)
                                     {
                                         QTune[index] += 6;
                                     }
@@ -209,7 +209,7 @@ namespace norvatec
                                     {
                                         QTune[index] += 2;
                                     }
-                                    if (RFGain[index].SelectedIndex >= 5)
+                                    else if (RFGain[index].SelectedIndex >= 5)
                                     {
                                         QTune[index] += 6;
                                     }else {
@@ -245,7 +245,7 @@ namespace norvatec
                                     {
                                         QTune[index] += 2;
                                     }
-                                    if (RFGain[index].SelectedIndex >= 5)
+                                    else if (RFGain[index].SelectedIndex >= 5)
                                     {
                                         QTune[index] += 6;
                                     }
@@ -276,7 +276,7 @@ namespace norvatec
                                     {
                                         QTune[index] += 0;
                                     }
-                                    if (RFGain[index].SelectedIndex >= 5)
+                                    else if (RFGain[index].SelectedIndex >= 5)
                                     {
                                         QTune[index] += 3;
                                     }
@@ -329,7 +329,7 @@ namespace norvatec
                                     {
                                         QTune[index] += 0;
                                     }
-                                    if (RFGain[index].SelectedIndex >= 5)
+                                    else if (RFGain[index].SelectedIndex >= 5)
                                     {
                                         QTune[index] += 4;
                                     }else {

@@ -56,7 +56,7 @@ namespace norvatec
             TX_BW.SelectionChanged -= new SelectionChangedEventHandler(TX_BW_Changed);
             ChipsVersion.SelectionChanged -= new SelectionChangedEventHandler(ChipsVersion_Changed);
 
-            Switch[5].Click += new RoutedEventHandler(SwitchClick);
+            Switch[5].Click -= new RoutedEventHandler(SwitchClick);
             TX_PPA.SelectionChanged -= new SelectionChangedEventHandler(TX_GainChanged);
             TX_LPF.SelectionChanged -= new SelectionChangedEventHandler(TX_GainChanged);
             Crystal[5].SelectionChanged -= new SelectionChangedEventHandler(CrystalChanged);
