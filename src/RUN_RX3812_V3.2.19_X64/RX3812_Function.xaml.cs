@@ -1529,7 +1529,7 @@ namespace norvatec
                     LOSHARE1.IsChecked =str2bool(INI.ReadIni("公共项", "RX1本振共享给RX3", ConfigINI));
                     LOSHARE2.IsChecked =str2bool(INI.ReadIni("公共项", "RX4本振共享给RX2", ConfigINI));
 
-                    MouseButtonEventArgs _e = new MouseButtonEventArgs(Mouse.PrimaryDevice, 0, MouseButton.Left) { RoutedEvent = ButtonBase.ClickEvent };
+                    RoutedEventArgs _e = new RoutedEventArgs(ButtonBase.ClickEvent);
                     Offset.RaiseEvent(_e);
                     if (SamClockMode1.IsChecked == true)
                     {
@@ -1882,6 +1882,7 @@ namespace norvatec
         private void Reg36_37_Count()
         {
             int reg; int RecNum = 1; int[] Code = new int[4 * RegBytes]; string RegsList_Old;
+            double loCheck; if (!double.TryParse(LO[RecNum].Text, out loCheck)) return;
             reg = 36;
             RegsList_Old = RegsList[reg].Text;
             Code = MainWindow.HexToBin(RegsList_Old, 4 * RegBytes);
@@ -2022,6 +2023,7 @@ namespace norvatec
         private void Reg57_58_Count()
         {
             int reg; int RecNum = 2; int[] Code = new int[4 * RegBytes]; string RegsList_Old;
+            double loCheck; if (!double.TryParse(LO[RecNum].Text, out loCheck)) return;
             reg = 57;
             RegsList_Old = RegsList[reg].Text;
             Code = MainWindow.HexToBin(RegsList_Old, 4 * RegBytes);
@@ -2162,6 +2164,7 @@ namespace norvatec
         private void Reg78_79_Count()
         {
             int reg; int RecNum = 3; int[] Code = new int[4 * RegBytes]; string RegsList_Old;
+            double loCheck; if (!double.TryParse(LO[RecNum].Text, out loCheck)) return;
             reg = 78;
             RegsList_Old = RegsList[reg].Text;
             Code = MainWindow.HexToBin(RegsList_Old, 4 * RegBytes);
