@@ -198,7 +198,13 @@ namespace norvatec
 				reg = NewRegCode(12, 8, 19, reg);
 				reg = NewRegCode(0, 12, 304, reg);
 
+				RegsList[index].Text = RegCount(reg);
+				if (reg_content_bak != RegsList[index].Text)
+					BackGround[index].Background = Brushes.GreenYellow;
+
 				index = 15;
+				reg_content_bak = RegsList[index].Text;
+				reg = MainWindow.HexToBin(reg_content_bak, reg.Length);
 				reg = NewRegCode(23, 0, 1, reg);
 				reg = NewRegCode(0, 22, 0, reg);
 
