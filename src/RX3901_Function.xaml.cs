@@ -1894,7 +1894,7 @@ namespace norvatec
                 try
                 {
                     double LO_Test = double.Parse(LO[index].Text);
-                    if (LO_Test > 1601)
+                    if (index != 3 && LO_Test > 1601)
                     {
                         MessageBox.Show("超出通道支持的本振范围");
                         LO[index].Text = DefaultLO[index-1].ToString();
@@ -1966,7 +1966,7 @@ namespace norvatec
                     try
                     {
                         double LO_Test = double.Parse(LO[index].Text);
-                        if (LO_Test > 1601)
+                        if (index != 3 && LO_Test > 1601)
                         {
                             MessageBox.Show("超出通道支持的本振范围");
                             LO[index].Text = DefaultLO[index - 1].ToString();
