@@ -555,7 +555,7 @@ namespace norvatec
                         MessageBox.Show("超出通道支持的本振范围");
                         TX_LO.Text = TX_Default_LO.ToString();
                     }
-                   if( D >= 1000 && D <= 2000)
+                   if( D >= 1000 && D <= 2010)
                    {
                        Reg5_6_Count();
                     }
@@ -635,6 +635,7 @@ namespace norvatec
 
         private void BD_AGC_Mode(object sender, RoutedEventArgs e)
         {
+            BD_PGA_Gain.SelectionChanged -= BD_Gain_Events;
             if (BD_AGC.IsChecked == true)
             {
                 BD_PGA_Gain.Items.Clear();
@@ -650,6 +651,8 @@ namespace norvatec
                 }
                 BD_PGA_Gain.SelectedIndex = 47;
             }
+            BD_PGA_Gain.SelectionChanged += BD_Gain_Events;
+            Reg52_Count();
             Reg53_Count();
             BD_Gain_Show();
         }
@@ -808,6 +811,10 @@ namespace norvatec
 
             codes = MainWindow.HexToBin(RegsList[j].Text, RegBytes * 4);
 
+            if (RX_LO.Text == "")
+            {
+                return;
+            }
             temp_d = double.Parse(RX_LO.Text);
             if (RX_BW.SelectedIndex != 5)
             {
@@ -837,6 +844,10 @@ namespace norvatec
 
             codes = MainWindow.HexToBin(RegsList[j].Text, RegBytes * 4);
 
+            if (TX_LO.Text == "")
+            {
+                return;
+            }
             temp_d = double.Parse(TX_LO.Text);
             temp_d = (double)(temp_d * 2 / Crystal_Value[TX_Crystal.SelectedIndex]);
 
