@@ -317,6 +317,7 @@ namespace norvatec
 
             RX_Crystal.SelectionChanged += Crystal_Changed;
             TX_Crystal.SelectionChanged += Crystal_Changed;
+            BD_Crystal.SelectionChanged += BD_Crystal_Changed;
 
             RX_LO.TextChanged += RX_LO_Changed;
 
@@ -687,6 +688,12 @@ namespace norvatec
             Reg37_Count();
         }
 
+        // BD晶振选择
+        private void BD_Crystal_Changed(object sender, SelectionChangedEventArgs e)
+        {
+            Reg62_63_Count();
+        }
+
         // 限制文本框只能输入数字和小数点
         private void InputLimited(object sender, TextCompositionEventArgs e)
         {
@@ -882,6 +889,7 @@ namespace norvatec
         // BD增益
         private void BD_AGC_Mode(object sender, RoutedEventArgs e)
         {
+            BD_PGA_Gain.SelectionChanged -= BD_Gain_Events;
             if ( BD_AGC.IsChecked == true )
             {
                 BD_PGA_Gain.Items.Clear();
@@ -897,6 +905,8 @@ namespace norvatec
                 }
                 BD_PGA_Gain.SelectedIndex = 47;
             }
+            BD_PGA_Gain.SelectionChanged += BD_Gain_Events;
+            Reg52_Count();
             Reg53_Count();
             BD_Gain_Show();
         }
@@ -1052,7 +1062,8 @@ namespace norvatec
             int[] RegCode = new int[4 * RegBytes];
             RegCode = MainWindow.HexToBin(RegsList[i].Text, 4 * RegBytes);
 
-            double LO = double.Parse(RX_LO.Text);
+            double LO;
+            if (!double.TryParse(RX_LO.Text, out LO)) return;
             double Divisor_N;
             if ( RX_BW.SelectedIndex != 5 )
             {
@@ -1082,7 +1093,9 @@ namespace norvatec
             int[] RegCode = new int[4 * RegBytes];
             RegCode = MainWindow.HexToBin(RegsList[i].Text, 4 * RegBytes);
 
-            double Divisor_N = double.Parse(TX_LO.Text) * 2 / Crystal_Value[TX_Crystal.SelectedIndex];
+            double LO;
+            if (!double.TryParse(TX_LO.Text, out LO)) return;
+            double Divisor_N = LO * 2 / Crystal_Value[TX_Crystal.SelectedIndex];
 
             int b0 = (int)(Divisor_N + 0.0000000000001);
             int b1 = (int)((Divisor_N - b0) * (Math.Pow(2, 26) - 1) + 0.5);
@@ -1253,7 +1266,9 @@ namespace norvatec
             int[] RegCode = new int[4 * RegBytes];
             RegCode = MainWindow.HexToBin(RegsList[i].Text, 4 * RegBytes);
             
-            double Divisor_N = double.Parse(BD_LO_Text.Text) * 2 / Crystal_Value[BD_Crystal.SelectedIndex];
+            double LO;
+            if (!double.TryParse(BD_LO_Text.Text, out LO)) return;
+            double Divisor_N = LO * 2 / Crystal_Value[BD_Crystal.SelectedIndex];
 
             int b0 = (int)Divisor_N;
             int b1 = (int)((Divisor_N - b0) * (Math.Pow(2, 26) - 1) + 0.5);
