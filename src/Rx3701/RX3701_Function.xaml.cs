@@ -659,6 +659,7 @@ namespace norvatec
             int[] code = new int[4 * RegBytes];
             code = MainWindow.HexToBin(RegsList[SerialNum].Text, 4 * RegBytes);
             int num = (SerialNum - 16) / 2;
+            if (LO[num].Text == "") return;
             double _double = double.Parse(LO[num].Text) * 2 / Crystal_Value[Crystal[num].SelectedIndex];//LO / 参考钟
             int int_num = (int)_double;
             int _int = (int)((_double - int_num) * (Math.Pow(2, 22) - 3) + 0.5);
@@ -1162,7 +1163,7 @@ namespace norvatec
                 int BW = (int)(BandWidth_Value[BandWidth[i].SelectedIndex + Num_Index[i]] * 10);
                 switch (BW)
                 {
-                    case 2:ISEL[i] = 1; QTune[i] = 2; BW_Index[i] = 1; break;
+                    case 4:ISEL[i] = 1; QTune[i] = 2; BW_Index[i] = 1; break;
                     case 20:ISEL[i] = 1; QTune[i] = 2; BW_Index[i] = 2; break;
                     case 40:ISEL[i] = 1; QTune[i] = 2; BW_Index[i] = 3; break;
                     case 50:ISEL[i] = 1; QTune[i] = 2; BW_Index[i] = 4; break;
@@ -1184,7 +1185,7 @@ namespace norvatec
                 int BW = (int)(BandWidth_Value[BandWidth[i].SelectedIndex + Num_Index[i]] * 10);
                 switch (BW)
                 {
-                    case 2: BW_Index[i] = 1; break;
+                    case 4: BW_Index[i] = 1; break;
                     case 20: BW_Index[i] = 2; break;
                     case 40: BW_Index[i] = 3; break;
                     case 50: BW_Index[i] = 4; break;
