@@ -140,7 +140,7 @@ namespace norvatec
                                     {
                                         QTune[index] += 2;
                                     }
-                                    if (RFGain[index].SelectedIndex >= 5)
+                                    else if (RFGain[index].SelectedIndex >= 5)
                                     {
                                         QTune[index] += 6;
                                     }
@@ -357,7 +357,7 @@ namespace norvatec
                                     {
                                         QTune[index] += -4;
                                     }
-                                    if (RFGain[index].SelectedIndex >= 5)
+                                    else if (RFGain[index].SelectedIndex >= 5)
                                     {
                                         QTune[index] += 0;
                                     }
