@@ -373,11 +373,11 @@ namespace norvatec
 
             if (Numerator == 0)
             {
-                RegValueBin = NewRegCode(23, 0, 1, RegValueBin);
+                RegValueBin = NewRegCode(23, 1, 1, RegValueBin);
             }
             else
             {
-                RegValueBin = NewRegCode(23, 0, 0, RegValueBin);
+                RegValueBin = NewRegCode(23, 1, 0, RegValueBin);
             }
 
             RegValueBin = NewRegCode(0, 22, Numerator, RegValueBin);
@@ -703,7 +703,7 @@ namespace norvatec
                 if (LOdata > 1500 && LOdata <= 1600) { VHF_CH = 7; }
                 if (LOdata > 1600 && LOdata <= 1900) { VHF_CH = 7; }
                 if (LOdata >= 2200 && LOdata <= 2500) { VHF_CH = 5; }
-                if (LOdata >= 2600 && LOdata <= 2600) { VHF_CH = 6; }
+                if (LOdata > 2500 && LOdata <= 2600) { VHF_CH = 6; }
             }
             else
             {
