@@ -1479,7 +1479,7 @@ namespace norvatec
             Double Crystal;
             Crystal = Crystal_Value[Crystal_Sam0.SelectedIndex];
             Double CrystalSam;
-            CrystalSam = (19+SamOutDIV.SelectedIndex) * Crystal / fpb_Value[SamClock_FreDiv.SelectedIndex];
+            CrystalSam = (19+SamOutDIV.SelectedIndex) * Crystal / (SamClock_FreDiv_Allow.IsChecked == true ? fpb_Value[SamClock_FreDiv.SelectedIndex] : 1);
             SamClock.Text = CrystalSam.ToString();
         }
 
