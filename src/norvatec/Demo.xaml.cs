@@ -293,6 +293,7 @@ namespace norvatec
 
                     for (int i = 0; i < NumOfRegs; i++)
                     {
+                        bool retry = false;
                         for (int j = 0; j < 10; j++)
                         {
                             if (j < 7)
@@ -322,7 +323,7 @@ namespace norvatec
                                 {
                                     reads++;
                                     if (reads > 100) { break; }
-                                    --i;
+                                    retry = true;
                                 }
                             }
                             else
@@ -340,6 +341,7 @@ namespace norvatec
                                 }
                             }
                         }
+                        if (retry) --i;
                     }
 
                     if (reads <= 100)
@@ -378,6 +380,7 @@ namespace norvatec
                     string str_re = "FF";
                     for (int i = 0; i < NumOfRegs; i++)
                     {
+                        bool retry = false;
                         for (int j = 0; j < 10; j++)
                         {
                             if (DealSend[j] == "XX")
@@ -412,9 +415,10 @@ namespace norvatec
                             {
                                 sends++;
                                 if (sends > 100) { break; }
-                                --i;
+                                retry = true;
                             }
                         }
+                        if (retry) --i;
                     }
 
                     if (sends <= 100)
