@@ -171,6 +171,7 @@ namespace norvatec
         private void Crystal_Changed(object sender, SelectionChangedEventArgs e)
         {
             Reg5_6_Count();
+            Reg12_Count();
         }
 
         private void FreqMode_Click(object sender, RoutedEventArgs e)
@@ -211,6 +212,7 @@ namespace norvatec
                     //符合上下变频条件
                     if (num >= 1100 && num <= 1700 && ChipSerial == 0 || num >= 2200 && num <= 2700 && ChipSerial == 1)
                     {
+                        Reg1_Count();
                         Reg5_6_Count();
                         Reg12_Count();
                     }
@@ -278,6 +280,10 @@ namespace norvatec
             {
                 Num = 0;
             }
+            if (Num >= 1100 && Num <= 1700 || Num >= 2200 && Num <= 2700)
+            {
+                bin = NewRegCode(16, 3, 0, bin);
+            }
             if (Num >= 1100 && Num <= 1350)
             {
                 bin = NewRegCode(16, 2, 3, bin);
@@ -339,7 +345,12 @@ namespace norvatec
             //reg5
             int testbit = 19;
             bin = NewRegCode(testbit, 1, Bool2Int((bool)FreqMode.IsChecked), bin);
-            double num = Double.Parse(LO.Text);
+            double num;
+            if (!Double.TryParse(LO.Text, out num))
+            {
+                RegsList[nums].Text = RegCount(bin);
+                return;
+            }
             double tempnum;
             if (ChipSerial == 0)
             {
@@ -375,7 +386,11 @@ namespace norvatec
             bin = NewRegCode(16, 1, testbit, bin);
             bin = NewRegCode(3, 1, testbit, bin);
             bin = NewRegCode(12, 2, PFD.SelectedIndex, bin);
-            num = Double.Parse(LO.Text);
+            if (!Double.TryParse(LO.Text, out num))
+            {
+                RegsList[nums].Text = RegCount(bin);
+                return;
+            }
             if (ChipSerial == 0)
             {
                 tempnum = num * 2 / Crystal_Value[Crystal.SelectedIndex];
