@@ -486,7 +486,10 @@ namespace norvatec
                     if (AGC_Mode.SelectedIndex == 0)
                         num = 2;
                     else
+                    {
                         num = 1;
+                        code = NewRegCode(19 - (i - 1) * 12, 3, RFGain[i].SelectedIndex, code);
+                    }
                 }
                 else
                 {
