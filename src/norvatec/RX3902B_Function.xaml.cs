@@ -900,6 +900,7 @@ namespace norvatec
             double SamClockValue = VCO_Value / ((DIV_Output.SelectedIndex + 1) * 2);
             SamClock.Text = SamClockValue.ToString("") + "MHz";
             Reg9_Count();
+            Reg38_Count();
             CompareText();
 
         }
@@ -1090,6 +1091,7 @@ namespace norvatec
             }
             Array = NewRegCode(15, 2, Fore_Div, Array);
 
+            if (LO[1].Text == "") return;
             double LODiv = double.Parse(LO[1].Text) * 2 * ForeDiv[Crystal.SelectedIndex] / Crystal_Value[Crystal.SelectedIndex];
             int LODiv_Temp = (int)(LODiv + 1e-13);
             Array = NewRegCode(1, 11, LODiv_Temp, Array);                                                      //LODiv_Reset_b
@@ -1136,6 +1138,7 @@ namespace norvatec
 
             #region
             Array = MainWindow.HexToBin(RegsList[i].Text, 4 * RegBytes);                                        //获得当前寄存器数据的二进制数组
+            if (LO[2].Text == "") return;
             double LO2Div = double.Parse(LO[2].Text) * 2 * ForeDiv[Crystal.SelectedIndex] / Crystal_Value[Crystal.SelectedIndex];
             int LODiv_Temp = (int)(LO2Div + 1e-13);
             Array = NewRegCode(8, 11, LODiv_Temp, Array);                                                       //LODiv_Reset_b
@@ -1182,6 +1185,7 @@ namespace norvatec
 
             #region
             Array = MainWindow.HexToBin(RegsList[i].Text, 4 * RegBytes);                                        //获得当前寄存器数据的二进制数组
+            if (LO[3].Text == "") return;
             double LO3Div = double.Parse(LO[3].Text) * 2 * ForeDiv[Crystal.SelectedIndex] / Crystal_Value[Crystal.SelectedIndex];
             int LODiv_Temp = (int)(LO3Div + 1e-13);
             Array = NewRegCode(8, 11, LODiv_Temp, Array);                                                       //LODiv_Reset_b
@@ -1836,6 +1840,7 @@ namespace norvatec
                     SamClockDrive.SelectedIndex = int.Parse(INI.ReadIni("采样钟", "采样钟驱动能力", Path));
                     IFA_Switch.IsChecked = str2bool(INI.ReadIni("增益调节", "IFA自动开关", Path));
                     PGA_Switch.IsChecked = str2bool(INI.ReadIni("增益调节", "PGA自动开关", Path));
+                    if (PGA_Switch.IsChecked == false) PGA_Reset();
                     LNA1.SelectedIndex = int.Parse(INI.ReadIni("增益调节", "LNA增益1", Path));
                     LNA2.SelectedIndex = int.Parse(INI.ReadIni("增益调节", "LNA增益2", Path));
                     LNA3.SelectedIndex = int.Parse(INI.ReadIni("增益调节", "LNA增益3", Path));
