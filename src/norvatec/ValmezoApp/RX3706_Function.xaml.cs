@@ -682,7 +682,9 @@ namespace norvatec
             int[] code = new int[4 * RegBytes];
             code = MainWindow.HexToBin(RegsList[SerialNum].Text, 4 * RegBytes);
             int n = (SerialNum - 13) / 2;
-            double NCO_VCO = (double.Parse(LO[n].Text)) * 2 / Crystal_Value[Crystal[n].SelectedIndex];
+            double LOValue;
+            if (!double.TryParse(LO[n].Text, out LOValue)) return;
+            double NCO_VCO = LOValue * 2 / Crystal_Value[Crystal[n].SelectedIndex];
             int value = (int)NCO_VCO;
             int Divider = (int)((NCO_VCO - value) * (Math.Pow(2, 22) - 3) + 0.5);
             int specval = value;
