@@ -766,7 +766,12 @@ namespace norvatec
             int[] code = new int[4 * RegBytes];
             code = MainWindow.HexToBin(RegsList[SerialNum].Text, 4 * RegBytes);
             int RxIndex = (SerialNum - 13) / 2;
-            double divValue = double.Parse(LO[RxIndex].Text) * 2 / Crystal_Value[Crystal[RxIndex].SelectedIndex];
+            double loValue;
+            if (!double.TryParse(LO[RxIndex].Text, out loValue))
+            {
+                return;
+            }
+            double divValue = loValue * 2 / Crystal_Value[Crystal[RxIndex].SelectedIndex];
             int intp = (int)divValue;
             int frac = (int)((divValue - intp) * (Math.Pow(2, 22) - 3) + 0.5);
             int Num = intp;
@@ -1120,7 +1125,9 @@ namespace norvatec
                             }
                             catch
                             {
-                                back[0] = 0xe0;
+                                NumWrong = 201;
+                                Correct = true;
+                                break;
                             }
                             if (m == 7)
                             {
