@@ -562,6 +562,7 @@ namespace norvatec
             TX_Power_bw1.Items.Clear();
             for(int i = 0; i < 34; i++)
             {
+                if (TX_Power_dataTable[i, 0] == null) break;
                 TX_Power_bw1.Items.Add(double.Parse(TX_Power_dataTable[i, 0]).ToString());
             }
             TX_Power_bw1.SelectedIndex = 16;
@@ -2470,8 +2471,8 @@ namespace norvatec
             string RegTemp = RegsList[val].Text;
             NewReg = MainWindow.HexToBin(RegsList[val].Text, 4 * RegBytes);
             NewReg = NewRegCode(32 - 21, 2, int.Parse(TX_Power_dataTable[TX_Power_bw1.SelectedIndex, 1]), NewReg);
-            NewReg = NewRegCode(32 - 27, 5, int.Parse(TX_Power_dataTable[TX_Power_bw1.SelectedIndex, 1]), NewReg);
-            NewReg = NewRegCode(32 - 31, 4, int.Parse(TX_Power_dataTable[TX_Power_bw1.SelectedIndex, 1]), NewReg);
+            NewReg = NewRegCode(32 - 27, 5, int.Parse(TX_Power_dataTable[TX_Power_bw1.SelectedIndex, 2]), NewReg);
+            NewReg = NewRegCode(32 - 31, 4, int.Parse(TX_Power_dataTable[TX_Power_bw1.SelectedIndex, 3]), NewReg);
             RegsList[val].Text = RegCount(NewReg);
 
             if (RegTemp != RegsList[val].Text)
