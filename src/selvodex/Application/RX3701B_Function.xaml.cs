@@ -1,5 +1,6 @@
 using Microsoft.Win32;
 using System;
+using System.Globalization;
 using System.IO.Ports;
 using System.Windows;
 using System.Windows.Controls;
@@ -83,8 +84,7 @@ namespace norvatec
                         ADC_EDGE.SelectedIndex = int.Parse(INI.ReadIni("公共项", "时钟沿", loadpath));
                         SPI_Select.SelectedIndex = int.Parse(INI.ReadIni("公共项", "SPI模式", loadpath));
                         /********公共项**********/
-                        MouseButtonEventArgs Offset_rep = new MouseButtonEventArgs(Mouse.PrimaryDevice, 0, MouseButton.Left);
-                        Offset_rep.RoutedEvent = Button.ClickEvent;
+                        RoutedEventArgs Offset_rep = new RoutedEventArgs(Button.ClickEvent);
                         Offset.RaiseEvent(Offset_rep);
                         for (int i = 0; i < NumOfRegs; i++)
                         {
@@ -201,7 +201,13 @@ namespace norvatec
                                 }
                                 catch
                                 {
-                                    ReadBuffer[0] = 0xE0;
+                                    error_count++;
+                                    if (error_count > 200)//错误超过n次
+                                    {
+                                        error_time = true;
+                                    }
+                                    i--;
+                                    break;
                                 }
 
                                 BackData = MainWindow.ToHexString(ReadBuffer);//16进制显示
@@ -687,6 +693,16 @@ namespace norvatec
                     string BackData;    //回传数据
                     string Buffertext = "FF";
 
+                    for (int k = 0; k < NumOfRegs; k++)
+                    {
+                        uint regValue;
+                        if (RegsList[k].Text.Length < 6 || !uint.TryParse(RegsList[k].Text.Substring(0, 6), NumberStyles.AllowHexSpecifier, null, out regValue))
+                        {
+                            MessageBox.Show("寄存器" + k + "数据格式错误");
+                            Mouse.SetCursor(Cursors.Arrow);
+                            return;
+                        }
+                    }
                     for (int i = -1; i < NumOfRegs; i++)
                     {
                         // 26
