@@ -1106,8 +1106,7 @@ namespace norvatec
 
                     try
                     {
-                        MouseButtonEventArgs ev = new MouseButtonEventArgs(Mouse.PrimaryDevice, 0, MouseButton.Left);
-                        ev.RoutedEvent = Button.ClickEvent;
+                        RoutedEventArgs ev = new RoutedEventArgs(Button.ClickEvent);
                         Switch_RX1.RaiseEvent(ev);//强制引发多选框事件
                         Switch_RX2.RaiseEvent(ev);//强制引发多选框事件
                         SamClock_Switch0.RaiseEvent(ev);//强制引发多选框事件

@@ -116,8 +116,7 @@ namespace norvatec
                     //RX4本振共享RX2
                     LOSHARE2.IsChecked = str2bool(INI.ReadIni("公共项", "RX4本振共享给RX2", path));
                     //RCTUNE计算
-                    MouseButtonEventArgs me = new MouseButtonEventArgs(Mouse.PrimaryDevice, 0, MouseButton.Left);
-                    me.RoutedEvent = Button.ClickEvent;
+                    RoutedEventArgs me = new RoutedEventArgs(Button.ClickEvent);
                     Offset.RaiseEvent(me);
                     //采样钟计算
                     if (SamClockMode1.IsChecked == true)

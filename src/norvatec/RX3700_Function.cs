@@ -3000,9 +3000,7 @@ namespace norvatec
                     SPI_Select.SelectedIndex = int.Parse(INI.ReadIni("公共项", "SPI模式", Address));
                     LO_Share.IsChecked = str2bool(INI.ReadIni("公共项", "RX2本振共享给RX1", Address));
                     LO_ExInput.IsChecked = str2bool(INI.ReadIni("公共项", "外部本振", Address));
-                    MouseButtonEventArgs e2 = new MouseButtonEventArgs(
-                            Mouse.PrimaryDevice, 0, MouseButton.Left);
-                    e2.RoutedEvent = Button.ClickEvent;
+                    RoutedEventArgs e2 = new RoutedEventArgs(Button.ClickEvent);
                     Offset.RaiseEvent(e2);
                     if (SamClockMode1.IsChecked == true)
                         SamClockMode1.RaiseEvent(e2);
