@@ -461,6 +461,7 @@ namespace norvatec
 			string reg_content_bak = RegsList[index].Text;
 			reg = MainWindow.HexToBin(reg_content_bak, reg.Length);
 
+			if (TX_Power_bw1.SelectedIndex < 0) return;
 			reg = NewRegCode(11, 2, Int32.Parse(TX_Power_dataTable[TX_Power_bw1.SelectedIndex, 1]), reg);
 			reg = NewRegCode(5, 5, Int32.Parse(TX_Power_dataTable[TX_Power_bw1.SelectedIndex, 2]), reg);
 			reg = NewRegCode(1, 4, Int32.Parse(TX_Power_dataTable[TX_Power_bw1.SelectedIndex, 3]), reg);

@@ -386,6 +386,7 @@ namespace norvatec
             TX_Power_bw1.Items.Clear();
             for (int i = 0; i < 35; i++)
             {
+                if (TX_Power_dataTable[i, 0] == null) break;
                 TX_Power_bw1.Items.Add(double.Parse(TX_Power_dataTable[i, 0]).ToString() + "dBm");
             }
             TX_Power_bw1.SelectedIndex = 16;
