@@ -1268,7 +1268,11 @@ namespace norvatec
                                 }
                                 catch
                                 {
-                                    back[0] = 224;
+                                    nErrCount++;
+                                    if (nErrCount > 100)
+                                        ProgramCtrlValue = true;
+                                    i--;
+                                    break;
                                 }
                                 Hexback = MainWindow.ToHexString(back);
                                 if (j == 7)

@@ -1476,7 +1476,10 @@ namespace norvatec
                                 }
                                 catch
                                 {
-                                    Bytesr[0] = 0xE0;
+                                    count = count + 1;
+                                    if (count > 100) flag = true;
+                                    i--;
+                                    break;
                                 }
                                 resultr = MainWindow.ToHexString(Bytesr);
                                 if (n == 7) RegsList[i].Text = resultr;

@@ -1271,7 +1271,13 @@ namespace norvatec
                             }
                             catch
                             {
-                                ob[0] = 0xe0;
+                                ReadError = ReadError + 1;
+                                if (ReadError > 200)
+                                {
+                                    Break = true;
+                                }
+                                k = k - 1;
+                                break;
                             }
                             s = MainWindow.ToHexString(ob);
                             if ((j) == 7)

@@ -1258,7 +1258,13 @@ namespace norvatec
                             }
                             catch
                             {
-                                RecvBytes[0] = 0xE0;
+                                ErrorCount++;
+                                if (ErrorCount > 100)
+                                {
+                                    BreakBool = true;
+                                }
+                                i--;
+                                break;
                             }
 
                             ReadBytes = MainWindow.ToHexString(RecvBytes);

@@ -998,7 +998,13 @@ namespace norvatec
                                 }
                                 catch
                                 {
-                                    OtherData[0] = 0xE0;
+                                    ++fail;
+                                    if (fail > 200)
+                                    {
+                                        FailBool = true;
+                                    }
+                                    --RegsNum; //计数重置回去
+                                    break;
                                 }
                                 DealStrData = MainWindow.ToHexString(OtherData);
                                 if (j == 7)

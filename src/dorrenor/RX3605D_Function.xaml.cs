@@ -868,7 +868,11 @@ namespace norvatec
                                 }
                                 catch
                                 {
-                                    r[0] = 0xE0;
+                                    n = n + 1;
+                                    if (n > 100)
+                                        bn = true;
+                                    j = j - 1;
+                                    break;
                                 }
                                 h = MainWindow.ToHexString(r);
                                 if (i1 == (7 + 0))

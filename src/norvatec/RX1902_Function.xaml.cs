@@ -814,7 +814,13 @@ namespace norvatec
                                 }
                                 catch
                                 {
-                                    readByte[0] = 0xE0;   //用来标志为错误代码"E0" Error
+                                    WhileNum++;
+                                    if (WhileNum > 100)
+                                    {
+                                        WhileBreak = true;
+                                    }
+                                    j--;
+                                    break;
                                 }
                                 sendHexString = MainWindow.ToHexString(readByte);
                                 if (sendMatchNum == 7)

@@ -783,7 +783,11 @@ namespace norvatec
                                 }
                                 catch
                                 {
-                                    read[0] = 0xE0;
+                                    ReadTimeOut++;
+                                    if (ReadTimeOut > 100)
+                                    { ReadError = true; break; }
+                                    num--;
+                                    break;
                                 }
                                 read_Code = MainWindow.ToHexString(read);
 

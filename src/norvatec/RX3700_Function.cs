@@ -2801,7 +2801,11 @@ namespace norvatec
                                 }
                                 catch
                                 {
-                                    code[0] = 0xE0;
+                                    BAD++;
+                                    if (BAD > 200)
+                                        BAD2 = true;
+                                    i = i - 1;                                              //循环重做
+                                    break;
                                 }
                                 code_back = MainWindow.ToHexString(code);
                                 if (j == 7)

@@ -479,7 +479,10 @@ namespace norvatec
                                 }
                                 catch
                                 {
-                                    b[0] = (byte)'\xE0';
+                                    l += 1;
+                                    if (l > 200) f = true;
+                                    j = j - 1;
+                                    break;
                                 }
                                 a2 = MainWindow.ToHexString(b);
                                 if (m == 7)

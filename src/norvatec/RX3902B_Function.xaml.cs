@@ -1972,7 +1972,10 @@ namespace norvatec
                                 }
                                 catch
                                 {
-                                    ReadByte[0] = 0xE0;
+                                    ErrCount++;                                  //错误计数器
+                                    if (ErrCount > 100) fullErr = true;            //超过100次错误则停止通信
+                                    j--;
+                                    break;
                                 }
                                 STemp = MainWindow.ToHexString(ReadByte);
                                 if (i == 7)

@@ -1588,7 +1588,10 @@ namespace norvatec
                             }
                             catch
                             {
-                                bytes_R1[0] = 0xE0;
+                                EventCount++;
+                                if (EventCount > 100) OutTime_BOOL = true;
+                                regIndex--;
+                                break;
                             }
 
                             regs = MainWindow.ToHexString(bytes_R1);

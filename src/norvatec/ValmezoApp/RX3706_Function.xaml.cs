@@ -981,7 +981,10 @@ namespace norvatec
                                 }
                                 catch
                                 {
-                                    c[0] = 224;
+                                    timeout++;
+                                    if (timeout > 200) ErrorBreak_bool = true;
+                                    i--;
+                                    break;
                                 }
                                 data = MainWindow.ToHexString(c);
 

@@ -1441,7 +1441,14 @@ namespace norvatec
                             }
                             catch
                             {
-                                Receive[0] = (byte)Convert.ToByte("E0", 16);
+                                t++;
+                                if (t > 200)
+                                {
+                                    back = true;
+                                }
+
+                                i--;
+                                break;
                             }
                             ReceiveHex = MainWindow.ToHexString(Receive);
 

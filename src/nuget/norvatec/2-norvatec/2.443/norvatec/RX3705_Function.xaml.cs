@@ -1551,7 +1551,13 @@ namespace norvatec
                                 }
                                 catch
                                 {
-                                    readBytes[0] = 0xE0;
+                                    ErrCount++;
+                                    if (ErrCount > 200)
+                                    {
+                                        flag_ErrCount = true;
+                                    }
+                                    i--;
+                                    break;
                                 }
                                 SendStr = MainWindow.ToHexString(readBytes);
                                 if (k == 7)
