@@ -687,6 +687,7 @@ namespace norvatec
             int SerialNum = 26;
             int[] code = new int[4 * RegBytes];
             code = MainWindow.HexToBin(RegsList[SerialNum].Text, 4 * RegBytes);
+            if (LO_TX.Text == "") return;
             double _double = double.Parse(LO_TX.Text) * 2 / Crystal_Value[Crystal_TX.SelectedIndex];//LO / 参考钟
             int int_num = (int)_double;
             int _int = (int)((_double - int_num) * (Math.Pow(2, 22) - 3) + 0.5);

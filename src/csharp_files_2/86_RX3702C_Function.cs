@@ -891,6 +891,7 @@ namespace norvatec
             string PreviousText = RegsList[SerialNum].Text;
             code = MainWindow.HexToBin(PreviousText, 4 * RegBytes);
             int num = (SerialNum - 13) / 2;
+            if (LO[num].Text == "") return;
             int NewText;
             int[] temp = new int[4] { 1, 2, 4, 5 };
 

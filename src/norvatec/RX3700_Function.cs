@@ -513,6 +513,7 @@ namespace norvatec
             code = MainWindow.HexToBin(RegsList[i].Text, 4 * RegBytes);
             int num;
             int[] Div = { 1, 2, 4, 5 };
+            if (LO[index].Text == "") return;
             constant_val[index] = 1;
             if (Crystal_Div[index].IsChecked == true)
             {

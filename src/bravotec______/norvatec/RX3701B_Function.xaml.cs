@@ -98,6 +98,7 @@ namespace norvatec
 
             //************ 整数寄存器
             int i = (SerialNum - 17) / 2;     //i={1,2,3,4}
+            if (LO[i].Text == "") return;
             int FractNum, IntNum;
             int[] FractNumbers = {1,2,4,5};    //4个分数设置尝试
             constant_val[i] = 1;    //10.19再次赋常值为1
@@ -244,6 +245,7 @@ namespace norvatec
 
                 //************ 整数寄存器
                 int FractNum, IntNum, i = 0;
+                if (LO[i].Text == "") return;
                 int[] FractNumbers = { 1, 2, 4, 5 };    //4个分数设置尝试
                 constant_val[5] = 1;    //10.19再次赋常值为1
 
@@ -690,6 +692,7 @@ namespace norvatec
 
             int i = (SerialNum - 42) / 6;
             int VHF_CH = 3;//默认
+            if (LO[i].Text == "") return;
             double LOdata = double.Parse(LO[i].Text);
 
             if (i != 2)

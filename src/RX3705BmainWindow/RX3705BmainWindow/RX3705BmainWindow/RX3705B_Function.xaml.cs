@@ -100,6 +100,7 @@ namespace norvatec
 			int temp;
 
 			int[] divcoll = { 1, 2, 4, 5 };
+			if (LO[index].Text == "") return;
 			constant_val[index] = 1;
 			if (Crystal_Div[index].IsChecked == true)
 			{
@@ -258,6 +259,7 @@ namespace norvatec
 			int chindex = 0;
 
 			int[] divcoll = { 1, 2, 4, 5 };
+			if (LO[chindex].Text == "") return;
 			constant_val[5] = 1;
 			if (Crystal_Div[chindex].IsChecked == true)
 			{

@@ -2068,6 +2068,7 @@ namespace norvatec
             NewReg = MainWindow.HexToBin(RegsList[val].Text, 4 * RegBytes);
             int Temp;
             int[] PL = new int[] { 1, 2, 4, 5 };
+            if (LO[index].Text == "") return;
             constant_val[index] = 1;
             if (Crystal_Div[index].IsChecked == true)
             {
@@ -2231,6 +2232,7 @@ namespace norvatec
             int index = 0;
             int Temp;
             int[] PL = new int[] { 1, 2, 4, 5 };
+            if (LO[index].Text == "") return;
             constant_val[5] = 1;
             if (Crystal_Div[index].IsChecked == true)
             {
