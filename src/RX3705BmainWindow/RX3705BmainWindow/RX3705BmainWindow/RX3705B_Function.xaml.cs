@@ -57,7 +57,10 @@ namespace norvatec
 					if (AGC[chindex].IsChecked == true)
 					{
 						if (AGC_Mode.SelectedIndex == 0)
+						{
 							temp = 1;
+							reg = NewRegCode(19 - (chindex - 1) * 12, 3, RFGain[chindex].SelectedIndex, reg);
+						}
 						else if (AGC_Mode.SelectedIndex == 1)
 							temp = 2;
 						else

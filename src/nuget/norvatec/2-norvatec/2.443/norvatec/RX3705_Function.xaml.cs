@@ -2039,6 +2039,7 @@ namespace norvatec
                     else
                     {
                         val2 = 1;
+                        NewReg = NewRegCode(19-12*(j-1), 3, RFGain[j].SelectedIndex, NewReg);
                     }
                 }
                 else
