@@ -1267,6 +1267,9 @@ namespace norvatec
         {
             CheckBox NewSender = (CheckBox)sender;
             int i = Convert.ToInt32(NewSender.Name.Substring(NewSender.Name.Length - 1, 1));
+            RFGain[i].SelectionChanged -= GainChanged;
+            IFAGain[i].SelectionChanged -= GainChanged;
+            PGAGain[i].SelectionChanged -= GainChanged;
             if (AGC[i].IsChecked == true)
             {
                 RFGain[i].Items.Clear();
@@ -1294,6 +1297,9 @@ namespace norvatec
                     PGAGain[i].Items.Add((j * 0.5).ToString("0.0") + "dB");
                 PGAGain[i].SelectedIndex = 0;
             }
+            RFGain[i].SelectionChanged += GainChanged;
+            IFAGain[i].SelectionChanged += GainChanged;
+            PGAGain[i].SelectionChanged += GainChanged;
             ChannelGain(i);
             Reg2_Count();
             Reg7to10_Count(i + 6);

@@ -925,7 +925,9 @@ namespace norvatec
         /// <param name="e"></param>
         private void PGA_Switch_Click(object sender, RoutedEventArgs e)
         {
+            for (int i = 1; i <= 3; i++) PGA[i].SelectionChanged -= GainEvent;
             PGA_Reset();
+            for (int i = 1; i <= 3; i++) PGA[i].SelectionChanged += GainEvent;
             for (int i = 1; i <= 3; i++)
             {
                 ChannelGain_Count(i);

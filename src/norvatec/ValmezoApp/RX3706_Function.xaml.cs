@@ -1207,6 +1207,8 @@ namespace norvatec
             CheckBox ck = (CheckBox)sender;
             int index = Convert.ToInt32(ck.Name.Substring(ck.Name.Length - 1, 1));
 
+            RFGain[index].SelectionChanged -= GainChanged;
+            PGAGain[index].SelectionChanged -= GainChanged;
             if (AGC[index].IsChecked == true)
             {
                 RFGain[index].Items.Clear();
@@ -1231,6 +1233,8 @@ namespace norvatec
                 }
                 PGAGain[index].SelectedIndex = 0;
             }
+            RFGain[index].SelectionChanged += GainChanged;
+            PGAGain[index].SelectionChanged += GainChanged;
             ChannelGain(index);
             Reg2_Count();
             Reg6to9_Count(index + 5);
