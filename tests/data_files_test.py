@@ -55,7 +55,7 @@ def filter_tables():
     """ISEL_QT_Select: a low-pass line per bandwidth, in the order of the code's table (the line number is BW_Index
     in RX3700/RX3705B); band-pass lines name a centre frequency and bandwidth of the code's tables."""
     r3700, r3705 = source('norvatec/RX3700_Function.cs'), source('norvatec/RX3705B_Function.3.xaml.cs')
-    r3701, r3702 = source('Valmezo_ChipsApp/RX3701B_Function.xaml.cs'), source('norvatec/RX3702C_Function.xaml.cs')
+    r3701, r3702 = source('norvatec/RX3701B_Function.Fields.cs'), source('norvatec/RX3702C_Function.xaml.cs')
     # chip: (value columns after the keys, int-parsed BPF bandwidth, {channel: (CF, LPF, BPF)})
     chips = {
         'RX3700': (4, True, {c: (array(r3700, 'CenterFreq_Value'), array(r3700, 'BandWidth_Value_LPF'),
