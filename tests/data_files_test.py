@@ -54,7 +54,7 @@ def regslist_files():
 def filter_tables():
     """ISEL_QT_Select: a low-pass line per bandwidth, in the order of the code's table (the line number is BW_Index
     in RX3700/RX3705B); band-pass lines name a centre frequency and bandwidth of the code's tables."""
-    r3700, r3705 = source('norvatec/RX3700_Function.cs'), source('norvatec/RX3705B_Function.3.xaml.cs')
+    r3700, r3705 = source('norvatec/RX3700_Function.cs'), source('norvatec/RX3705B_Function.Fields.cs')
     r3701, r3702 = source('norvatec/RX3701B_Function.Fields.cs'), source('norvatec/RX3702C_Function.xaml.cs')
     # chip: (value columns after the keys, int-parsed BPF bandwidth, {channel: (CF, LPF, BPF)})
     chips = {
