@@ -1644,7 +1644,7 @@ namespace norvatec
                     byte[] bytes_R1 = new byte[1];
 
                     String byteData = "FF";
-                    for (int NumOfRegs = 0; NumOfRegs < 26; NumOfRegs++)
+                    for (int regIndex = 0; regIndex < NumOfRegs; regIndex++)
                     {
                         for (int i = 0; i < 10; i++)
                         {
@@ -1653,16 +1653,16 @@ namespace norvatec
                                 switch (i)
                                 {
                                     case 5:
-                                        byteData = NumOfRegs.ToString("X2"); // string of hex
+                                        byteData = regIndex.ToString("X2"); // string of hex
                                         break;
                                     case 6:
-                                        byteData = RegsList[NumOfRegs].Text.Substring(0, 2);
+                                        byteData = RegsList[regIndex].Text.Substring(0, 2);
                                         break;
                                     case 7:
-                                        byteData = RegsList[NumOfRegs].Text.Substring(2, 2);
+                                        byteData = RegsList[regIndex].Text.Substring(2, 2);
                                         break;
                                     case 8:
-                                        byteData = RegsList[NumOfRegs].Text.Substring(4, 1);
+                                        byteData = RegsList[regIndex].Text.Substring(4, 1);
                                         break;
                                     default:
                                         break;
@@ -1689,7 +1689,7 @@ namespace norvatec
                             {
                                 EventCount++;
                                 if (EventCount > 100) OutTime_BOOL = true;
-                                NumOfRegs--;
+                                regIndex--;
                                 break;
                             }
                         }
