@@ -539,8 +539,8 @@ namespace norvatec
             Mouse.SetCursor(Cursors.Wait);
             byte[] ReadBuffer = new byte[1];
             byte[] WreadBuffer = new byte[1];
-            int AA = 0;
-            bool dis = false;
+            int Fail_Count = 0;
+            bool Fail_out = false;
             if (COM_Bool && MainWindow.Port1.IsOpen == true)
             {
                 for(int j = 1;j <= 1; j++)
@@ -578,10 +578,10 @@ namespace norvatec
                                 str = MainWindow.ToHexString(ReadBuffer);
                                 if (str != DealBackR[k])
                                 {
-                                    AA++;
-                                    if (AA > 200)
+                                    Fail_Count++;
+                                    if (Fail_Count > 200)
                                     {
-                                        dis = true;
+                                        Fail_out = true;
                                     }
                                     i = i - 1;
                                     break;
@@ -593,7 +593,7 @@ namespace norvatec
                                 WreadBuffer[0] = Convert.ToByte(str1, 16);
                                 MainWindow.Port1.Write(WreadBuffer, 0, 1);//发送寄存器地址读寄存器
                                 try { MainWindow.Port1.Read(ReadBuffer, 0, 1); }
-                                catch { AA = 201; dis = true; break; }
+                                catch { Fail_Count = 201; Fail_out = true; break; }
                                 str = MainWindow.ToHexString(ReadBuffer);
                                 if(k==7)
                                     RegsList[i].Text = str;
@@ -601,10 +601,10 @@ namespace norvatec
                                     RegsList[i].Text = RegsList[i].Text + str;
                             }
                         }
-                        if(dis)
+                        if(Fail_out)
                             break;
                     }
-                    if(AA<= 200)
+                    if(Fail_Count<= 200)
                     {
                         ReadDataAnalyze();
                         MessageBox.Show("读取完成");
