@@ -759,7 +759,7 @@ namespace norvatec
                     int sendMatchNum;
                     string sendHexString;
                     string sendel = "FF";
-                    for (int j = 0; j < 21; j++)
+                    for (int j = 0; j < NumOfRegs; j++)
                     {
                         for (sendMatchNum = 0; sendMatchNum < 10; sendMatchNum++)
                         {
@@ -865,7 +865,7 @@ namespace norvatec
                     byte[] writeByte = new byte[1];
                     byte[] readByte = new byte[1];
                     string sendEle = "FF";
-                    for (int k = -1; k < 21; k++)
+                    for (int k = -1; k < NumOfRegs; k++)
                     {
                         //写入的过程中出现 通路选择 的2步写入; i == -1写入 ch_sw_2的值，而 i == 5写入ch_sw_1的值
                         int i;
