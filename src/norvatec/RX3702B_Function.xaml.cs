@@ -1058,7 +1058,7 @@ namespace norvatec
         void Read_Regs_Click(object sender, RoutedEventArgs e)//读取
         {
             int NumWrong = 0;
-            bool Correct = false;
+            bool GiveUp = false;
             Mouse.SetCursor(Cursors.Wait);
             //检查返回值读取与预设相同否，不同则重读
             if (COM_Bool == true && MainWindow.Port1.IsOpen == true)
@@ -1109,7 +1109,7 @@ namespace norvatec
                                     NumWrong++;
                                     if (NumWrong > 200)
                                     {
-                                        Correct = true;
+                                        GiveUp = true;
                                     }
                                     i--;
                                     break;
@@ -1126,7 +1126,7 @@ namespace norvatec
                             catch
                             {
                                 NumWrong = 201;
-                                Correct = true;
+                                GiveUp = true;
                                 break;
                             }
                             if (m == 7)
@@ -1138,7 +1138,7 @@ namespace norvatec
                                 RegsList[i].Text += MainWindow.ToHexString(back).ToString();
                             }
                         }
-                        if (Correct)
+                        if (GiveUp)
                         {
                             break;
                         }
@@ -1162,7 +1162,7 @@ namespace norvatec
         void Send_Regs_Click(object sender, RoutedEventArgs e)//写入
         {
             int NumWrong = 0;
-            bool Correct = false;
+            bool GiveUp = false;
             Mouse.SetCursor(Cursors.Wait);
             if (COM_Bool == true && MainWindow.Port1.IsOpen == true)
             {
@@ -1223,13 +1223,13 @@ namespace norvatec
                                 NumWrong++;
                                 if(NumWrong>200)
                                 {
-                                    Correct = true;
+                                    GiveUp = true;
                                 }
                                 i--;
                                 break;
                             }
                         }
-                        if (Correct)
+                        if (GiveUp)
                         {
                             break;
                         }
