@@ -375,11 +375,11 @@ namespace norvatec
 
             if (Numerator == 0)
             {
-                RegValueBin = NewRegCode(23, 1, 1, RegValueBin);
+                RegValueBin = NewRegCode(23, 0, 1, RegValueBin);
             }
             else
             {
-                RegValueBin = NewRegCode(23, 1, 0, RegValueBin);
+                RegValueBin = NewRegCode(23, 0, 0, RegValueBin);
             }
 
             RegValueBin = NewRegCode(0, 22, Numerator, RegValueBin);

@@ -1,6 +1,5 @@
 using Microsoft.Win32;
 using System;
-using System.Globalization;
 using System.IO.Ports;
 using System.Windows;
 using System.Windows.Controls;
@@ -693,16 +692,6 @@ namespace norvatec
                     string BackData;    //回传数据
                     string Buffertext = "FF";
 
-                    for (int k = 0; k < NumOfRegs; k++)
-                    {
-                        uint regValue;
-                        if (RegsList[k].Text.Length < 6 || !uint.TryParse(RegsList[k].Text.Substring(0, 6), NumberStyles.AllowHexSpecifier, null, out regValue))
-                        {
-                            MessageBox.Show("寄存器" + k + "数据格式错误");
-                            Mouse.SetCursor(Cursors.Arrow);
-                            return;
-                        }
-                    }
                     for (int i = -1; i < NumOfRegs; i++)
                     {
                         // 26
