@@ -123,11 +123,17 @@ def tx_power_fields_read_their_own_columns():
     return bad
 
 
+def rx3701_sample_clock_switch_has_its_own_bit():
+    """Reg2_Count writes the sample clock switch and the receiver flag to two bits, not both to bit 7."""
+    starts = re.findall(r'NewRegCode\((\d+),', body('RX3701_Function', 'Reg2_Count'))
+    return [] if len(starts) == len(set(starts)) else ['register 2 bits written twice: %s' % starts]
+
+
 for test in (views_wire_no_handler_of_a_value_they_set, rx3701b_qtune_offset_follows_the_table,
              rx3901_load_ini_raises_testmode_last, load_ini_raises_click_with_routed_event_args,
              read_timeouts_are_not_stored_as_register_data, lo_boxes_may_be_empty,
              rx3705b_80mhz_sample_clock_keeps_register_13, bandwidth_cases_match_the_bandwidths,
-             tx_power_fields_read_their_own_columns):
+             tx_power_fields_read_their_own_columns, rx3701_sample_clock_switch_has_its_own_bit):
     faults = test()
     results.append(not faults)
     for f in faults:

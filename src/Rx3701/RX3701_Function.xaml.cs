@@ -527,7 +527,7 @@ namespace norvatec
             {
                 value = 0;
             }
-            code = NewRegCode(7, 1, value, code);
+            code = NewRegCode(8, 1, value, code);
             bool Receiver = false;
             for (int i = 1; i <= 4; i++)
             {
