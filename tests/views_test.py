@@ -129,11 +129,18 @@ def rx3701_sample_clock_switch_has_its_own_bit():
     return [] if len(starts) == len(set(starts)) else ['register 2 bits written twice: %s' % starts]
 
 
+def rx3603_clicks_leave_the_switches_as_set():
+    """Each switch and Testmode click runs ControlsBinding, which must not uncheck the sample clock switch
+    whose register bit the click has just set."""
+    return re.findall(r'\w+(?:\[\d\])?\.IsChecked = \w+;', body('RX3603_Function', 'ControlsBinding'))
+
+
 for test in (views_wire_no_handler_of_a_value_they_set, rx3701b_qtune_offset_follows_the_table,
              rx3901_load_ini_raises_testmode_last, load_ini_raises_click_with_routed_event_args,
              read_timeouts_are_not_stored_as_register_data, lo_boxes_may_be_empty,
              rx3705b_80mhz_sample_clock_keeps_register_13, bandwidth_cases_match_the_bandwidths,
-             tx_power_fields_read_their_own_columns, rx3701_sample_clock_switch_has_its_own_bit):
+             tx_power_fields_read_their_own_columns, rx3701_sample_clock_switch_has_its_own_bit,
+             rx3603_clicks_leave_the_switches_as_set):
     faults = test()
     results.append(not faults)
     for f in faults:

@@ -146,6 +146,7 @@ namespace norvatec
             SamClockdata.Text = SamClock.Text = "62";
 
             Switch[0] = SamClock_Switch0; Switch[1] = Switch_RX1; Switch[2] = Switch_RX2; Switch[3] = Switch_TX3; Switch[4] = SamClock_Switch4;
+            Switch[0].IsChecked = false;
             Testmode[1] = Testmode1; Testmode[2] = Testmode2; Testmode[3] = Testmode3; Testmode[4] = Testmode4;
 
             Crystal[0] = Crystal_Sam0; Crystal[1] = Crystal_Sam1; Crystal[2] = Crystal_Sam2; Crystal[3] = Crystal_Sam3;
@@ -437,7 +438,6 @@ namespace norvatec
 
             Binding Switch_Bingding0 = new Binding();
             Switch_Bingding0.Source = Switch[0];
-            Switch[0].IsChecked = false;
             Switch_Bingding0.Path = new PropertyPath("IsChecked");
             Samyfp1.SetBinding(IsEnabledProperty, Switch_Bingding0);
             Samyfp.SetBinding(IsEnabledProperty, Switch_Bingding0);
