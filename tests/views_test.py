@@ -15,9 +15,9 @@ def code(cls):
     return '\n'.join(t for t in SOURCES.values() if re.search(r'partial class %s\b' % cls, t))
 
 
-def methods(text):
+def methods(text, returns='void'):
     """(name, body) of each method in the text."""
-    for m in re.finditer(r'\bvoid\s+(\w+)\s*\([^)]*\)\s*\{', text):
+    for m in re.finditer(r'\b%s\s+(\w+)\s*\([^)]*\)\s*\{' % returns, text):
         end, depth = m.end(), 1
         while depth:
             depth += {'{': 1, '}': -1}.get(text[end], 0)
@@ -135,12 +135,27 @@ def rx3603_clicks_leave_the_switches_as_set():
     return re.findall(r'\w+(?:\[\d\])?\.IsChecked = \w+;', body('RX3603_Function', 'ControlsBinding'))
 
 
+def denominator_search_stops_before_a_zero_denominator():
+    """DenominatorOffset_Count: a zero denominator makes every fraction whole and so ends a search that found none;
+    the search stops before it and, having found none, uses no offset."""
+    bad = []
+    for path, text in SOURCES.items():
+        for name, b in methods(text, 'int'):
+            if name != 'DenominatorOffset_Count' or 'DenominatorOffset[' in b:
+                continue
+            start = re.search(r'\((0x\w+|\d+) - DenominatorOffset\)', b).group(1)
+            bound = re.search(r'while \(DenominatorOffset < (\w+)\)', b)
+            if not bound or bound.group(1) != start or 'DenominatorOffset = 0;' not in b[bound.end():]:
+                bad.append(os.path.basename(path))
+    return bad
+
+
 for test in (views_wire_no_handler_of_a_value_they_set, rx3701b_qtune_offset_follows_the_table,
              rx3901_load_ini_raises_testmode_last, load_ini_raises_click_with_routed_event_args,
              read_timeouts_are_not_stored_as_register_data, lo_boxes_may_be_empty,
              rx3705b_80mhz_sample_clock_keeps_register_13, bandwidth_cases_match_the_bandwidths,
              tx_power_fields_read_their_own_columns, rx3701_sample_clock_switch_has_its_own_bit,
-             rx3603_clicks_leave_the_switches_as_set):
+             rx3603_clicks_leave_the_switches_as_set, denominator_search_stops_before_a_zero_denominator):
     faults = test()
     results.append(not faults)
     for f in faults:

@@ -1409,7 +1409,7 @@ namespace norvatec
             double[] tmp = new double[6];
             bool flag = false;
             DenominatorOffset = 0;
-            while (true)
+            while (DenominatorOffset < 4194301)
             {
                 for (int i = 0; i <= 4; i++)
                 {
@@ -1432,6 +1432,7 @@ namespace norvatec
                     break;
                 DenominatorOffset += 1;
             }
+            if (flag == false) DenominatorOffset = 0;     //分母减到0前都找不到，则不偏移
 
             LastStep(15);
             Reg15_Count();

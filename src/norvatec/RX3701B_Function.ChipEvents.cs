@@ -188,7 +188,7 @@ namespace norvatec
             double[] FrequencyMin = new double[6];
             bool DenominatorOffset_Find = false;
             DenominatorOffset = 0;
-            while (true)
+            while (DenominatorOffset < 4194301)
             {
                 for (int i = 0; i <= 5; i++)
                 {
@@ -220,6 +220,7 @@ namespace norvatec
                     DenominatorOffset++;
                 }
             }
+            if (DenominatorOffset_Find == false) DenominatorOffset = 0;     //分母减到0前都找不到，则不偏移
             LastStep(31);
             Reg31_Count();
             TipColor_Reset(31);

@@ -859,7 +859,7 @@ namespace norvatec
             double[] tmp = new double[6];
             bool flag = false;
             DenominatorOffset = 0;
-            while (true)
+            while (DenominatorOffset < 4194301)
             {
                 for (int i = 0; i <= 4; i++)
                 {
@@ -882,6 +882,7 @@ namespace norvatec
                     break;
                 DenominatorOffset += 1;
             }
+            if (flag == false) DenominatorOffset = 0;     //分母减到0前都找不到，则不偏移
 
             LastStep(new int[1] { 25 });
             Reg25_Count();

@@ -687,7 +687,8 @@ namespace norvatec
                 if (BreakCount == true)
                     break;
                 DenominatorOffset++;
-            } while (true);
+            } while (DenominatorOffset < 4194301);
+            if (BreakCount == false) DenominatorOffset = 0;     //分母减到0前都找不到，则不偏移
             LastStep(new int[] { 18 });              //保存寄存器值
             Reg18_Count();      // 调用倍频系数计算
             TipColor_Reset(new int[] { 18 });     //寄存器显示颜色更改

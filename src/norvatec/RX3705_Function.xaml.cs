@@ -3317,7 +3317,7 @@ namespace norvatec
             double[] Temp = new double[6];
             Boolean flag = false;
             DenominatorOffset = 0;
-            while (true)
+            while (DenominatorOffset < 4194301)
             {
                 for (int i = 0; i <= 4; i++)
                 {
@@ -3342,6 +3342,7 @@ namespace norvatec
                 }
                 DenominatorOffset++;
             }
+            if (flag == false) DenominatorOffset = 0;     //分母减到0前都找不到，则不偏移
             LastStep(18);
             Reg18_Count();
             TipColor_Reset(18);

@@ -2618,7 +2618,7 @@ namespace norvatec
             double[] remainder = new double[6];
             bool allInteger = false;
             DenominatorOffset = 0;
-            while (true)
+            while (DenominatorOffset < 0x3ffffd)
             {
                 for (int i = 1; i <= 3; i++)
                 {
@@ -2643,6 +2643,7 @@ namespace norvatec
                 }
                 DenominatorOffset++;
             }
+            if (!allInteger) DenominatorOffset = 0;     //分母减到0前都找不到，则不偏移
             Reg16_Count();
             return DenominatorOffset;
         }
