@@ -150,12 +150,19 @@ def denominator_search_stops_before_a_zero_denominator():
     return bad
 
 
+def crystal_changes_recompute_the_registers():
+    """A window whose registers read the reference clock (Crystal_Value) recomputes them when it changes."""
+    return [c for c in sorted(set(re.findall(r'partial class (\w+)', '\n'.join(SOURCES.values()))))
+            if 'Crystal_Value[' in code(c)
+            and not re.search(r'Crystal\w*(?:\[\w+\])?\.(?:SelectionChanged|DropDownClosed) \+=', code(c))]
+
+
 for test in (views_wire_no_handler_of_a_value_they_set, rx3701b_qtune_offset_follows_the_table,
              rx3901_load_ini_raises_testmode_last, load_ini_raises_click_with_routed_event_args,
              read_timeouts_are_not_stored_as_register_data, lo_boxes_may_be_empty,
              rx3705b_80mhz_sample_clock_keeps_register_13, bandwidth_cases_match_the_bandwidths,
              tx_power_fields_read_their_own_columns, rx3701_sample_clock_switch_has_its_own_bit,
-             rx3603_clicks_leave_the_switches_as_set, denominator_search_stops_before_a_zero_denominator):
+             rx3603_clicks_leave_the_switches_as_set, denominator_search_stops_before_a_zero_denominator, crystal_changes_recompute_the_registers):
     faults = test()
     results.append(not faults)
     for f in faults:

@@ -459,6 +459,7 @@ namespace norvatec
 
 
             Offset.Click += Freq_Offset_Click;
+            Crystal[0].SelectionChanged += Freq_Offset_Click;      //参考钟改变，重算用到它的寄存器
             ADC_Driver.SelectionChanged += ADC_Driver_Changed;
             ADC_EDGE.SelectionChanged += ADC_Fuction_Changed;
             ADC_OM.SelectionChanged += ADC_Fuction_Changed;
