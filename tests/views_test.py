@@ -150,6 +150,14 @@ def denominator_search_stops_before_a_zero_denominator():
     return bad
 
 
+def rx3705b_manual_tx_lo_ranges_leave_no_gap():
+    """Reg52_Count: each range of the manual TX LO starts where the one before it ends."""
+    b = body('RX3705B_Function', 'Reg52_Count')
+    ends = re.findall(r'lo <= (\d+)', b)
+    starts = re.findall(r'lo > (\d+)', b)
+    return ['%s to %s' % gap for gap in zip(ends, starts) if gap[0] != gap[1]]
+
+
 def crystal_changes_recompute_the_registers():
     """A window whose registers read the reference clock (Crystal_Value) recomputes them when it changes."""
     return [c for c in sorted(set(re.findall(r'partial class (\w+)', '\n'.join(SOURCES.values()))))
@@ -162,7 +170,8 @@ for test in (views_wire_no_handler_of_a_value_they_set, rx3701b_qtune_offset_fol
              read_timeouts_are_not_stored_as_register_data, lo_boxes_may_be_empty,
              rx3705b_80mhz_sample_clock_keeps_register_13, bandwidth_cases_match_the_bandwidths,
              tx_power_fields_read_their_own_columns, rx3701_sample_clock_switch_has_its_own_bit,
-             rx3603_clicks_leave_the_switches_as_set, denominator_search_stops_before_a_zero_denominator, crystal_changes_recompute_the_registers):
+             rx3603_clicks_leave_the_switches_as_set, denominator_search_stops_before_a_zero_denominator,
+             rx3705b_manual_tx_lo_ranges_leave_no_gap, crystal_changes_recompute_the_registers):
     faults = test()
     results.append(not faults)
     for f in faults:

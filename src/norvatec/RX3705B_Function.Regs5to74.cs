@@ -495,7 +495,7 @@ namespace norvatec
 						temp = 1;
 					else if (lo > 1475 && lo <= 1525)
 						temp = 2;
-					else if (lo > 1575 && lo <= 1625)
+					else if (lo > 1525 && lo <= 1625)
 						temp = 3;
 					else if (lo > 1625 && lo <= 1700)
 						temp = 4;
