@@ -4,8 +4,6 @@ WPF cannot run here, so the files are read the way the C# readers read them."""
 import glob, os, re, sys, zipfile
 
 ROOT = os.path.normpath(os.path.join(os.path.dirname(__file__), '..'))
-# Windows that nothing in the program opens (README): their files are not shipped.
-UNREACHABLE = {'RX3701', 'RX3706'}
 failures = []
 
 
@@ -35,8 +33,6 @@ def regslist_files():
         for m in re.finditer(r'/RegsList/(?:(\w+)_RegsList|"\s*\+\s*(?:ChipName|"(\w+)_RegsList))', text):
             name = m.group(1) or m.group(2) or chip.group(1)
             named.add(name)
-            if name in UNREACHABLE:
-                continue
             n, b = int(regs.group(1)), int(size.group(1))
             file = os.path.join(ROOT, 'RegsList', name + '_RegsList.txt')
             check(os.path.exists(file), 'missing ' + file)
