@@ -137,7 +137,8 @@ def rx3603_clicks_leave_the_switches_as_set():
 
 def denominator_search_stops_before_a_zero_denominator():
     """DenominatorOffset_Count: a zero denominator makes every fraction whole and so ends a search that found none;
-    the search stops before it and, having found none, uses no offset."""
+    the search stops before it and, having found none, uses no offset. RX3902B's search, one channel's ratio at a
+    time (DenominatorOffset[index]), always finds a denominator for ordinary LO values and is not checked."""
     bad = []
     for path, text in SOURCES.items():
         for name, b in methods(text, 'int'):
